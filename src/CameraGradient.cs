@@ -1,5 +1,5 @@
 using UnityEngine;
-using Fiber;
+using Fibers;
 
 public class CameraGradient : MonoBehaviour
 {
@@ -21,7 +21,7 @@ public class CameraGradient : MonoBehaviour
     {
         float offset = horizonOffset;
         float distance = horizonDistance;
-        yield return FiberAnimation.Animate(duration, (t) =>
+        yield return FiberAnimations.Animate(duration, (t) =>
         {
             horizonOffset = Mathf.Lerp(offset, dest.horizonOffset, t);
             horizonDistance = Mathf.Lerp(distance, dest.horizonDistance, t);

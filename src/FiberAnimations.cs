@@ -6,6 +6,25 @@ using Fibers;
 
 public static class FiberAnimations
 {
+	/// <summary>
+	/// Calls step with the progress from 0 to 1 each frame, ending with exactly 1.
+	/// </summary>
+	public static IEnumerator Animate(float duration, Action<float> step)
+	{
+		float timer = 0f;
+		while (true)
+		{
+			step(Mathf.Clamp01(timer / duration));
+			if (timer <= duration)
+			{
+				timer += DeltaRealTime;
+				yield return null;
+				continue;
+			}
+			break;
+		}
+	}
+
 	public static IEnumerator AnimateCamera(UnityEngine.Camera camera, UnityEngine.Camera source, UnityEngine.Camera dest, float duration, AnimationCurve movementCurve, AnimationCurve rotationCurve, AnimationCurve fieldOfViewCurve)
 	{
 		yield return AnimateCamera(camera, source.transform.position, dest.transform.position, source.transform.rotation, dest.transform.rotation, source.fieldOfView, dest.fieldOfView, duration, movementCurve, rotationCurve, fieldOfViewCurve);

@@ -1,0 +1,114 @@
+using System;
+using System.Collections;
+using Fibers;
+using UnityEngine;
+
+/// <summary>
+/// Plays Unity's part: builds the scene, runs frames and prints what the game shows.
+/// </summary>
+public static class Program
+{
+	public static void Main()
+	{
+		ShowBounds();
+		ShowCameraGradient();
+		ShowFiberAnimations();
+	}
+
+	private static void Print(string format, params object[] args)
+	{
+		Console.WriteLine(string.Format(format, args));
+	}
+
+	private static void ShowBounds()
+	{
+		Print("== Bounds (J1, J2, J3)");
+		Scene scene = Scene.Build();
+		Boundable element = scene.element;
+		element.MaxX = 2.5f;
+		element.MinZ = -2;
+		Print("element bounds after resizing: min {0} max {1} size {2}", element.Bounds.min, element.Bounds.max, element.Bounds.size);
+		Print("element world corners: min {0} max {1}", element.WorldMin, element.WorldMax);
+		element.DrawGizmosSelected();
+		foreach (Gizmos.Shape shape in Gizmos.drawn)
+		{
+			Print("gizmo: {0}", shape);
+		}
+
+		BoundableObjectSwitch elementSwitch = scene.elementSwitch;
+		for (int set = 0; set < 2; set++)
+		{
+			elementSwitch.SelectedSwitch = set;
+			foreach (float width in new float[] { 2, 6 })
+			{
+				element.MinX = element.MaxX - width;
+				elementSwitch.Refresh();
+				Print("pivot set {0}, width {1}: shows {2}", set, width, Shown(elementSwitch));
+			}
+		}
+
+		Gizmos.drawn.Clear();
+		GameObject[] props = new GameObject[] { scene.props };
+		Print("props bounds from renderers: {0}", BoundsHelper.GetBoundsFromGameObject(false, props));
+		Print("props bounds with colliders: {0}", BoundsHelper.GetBoundsFromGameObject(true, props));
+		Bounds complete = BoundsHelper.GetCompleteBounds(scene.props);
+		Print("props complete bounds around the average centre: {0}", complete);
+		BoundsHelper.DrawBounds(complete, Color.white, 0);
+		Print("debug lines drawn: {0}, first {1}", Gizmos.drawn.Count, Gizmos.drawn[0]);
+	}
+
+	private static string Shown(BoundableObjectSwitch elementSwitch)
+	{
+		string shown = "";
+		foreach (BoundableObjectSwitch.PivotSwitch pivot in elementSwitch.pivots)
+		{
+			foreach (BoundableObjectSwitch.Switch s in pivot.switches)
+			{
+				if (s.gameObject.activeSelf)
+				{
+					shown += s.gameObject.name + " ";
+				}
+			}
+		}
+		return shown == "" ? "nothing" : shown.Trim();
+	}
+
+	private static void ShowCameraGradient()
+	{
+		Print("== Camera gradient (J7)");
+		Scene scene = Scene.Build();
+		Transform sky = scene.camera.transform.Find("Quad");
+		foreach (float height in new float[] { 10, 121, 300 })
+		{
+			scene.camera.transform.position = new Vector3(0, height, -20);
+			Engine.RunFrame(0.1f);
+			Print("camera y {0}: sky quad at {1}, scale {2}", height, sky.position, sky.localScale);
+		}
+		FiberCtrl.Pool.Run(scene.gradient.Animate(1, scene.sunsetGradient));
+		Scene.RunFrames(12, 0.1f);
+		Print("after Animate: horizon offset {0}, distance {1}", scene.gradient.horizonOffset, scene.gradient.horizonDistance);
+	}
+
+	private static void ShowFiberAnimations()
+	{
+		Print("== Fiber animations (J8)");
+		Scene scene = Scene.Build();
+		AnimationCurve easeIn = new AnimationCurve(new Keyframe(0, 0), new Keyframe(1, 1));
+		FiberCtrl.Pool.Run(FiberAnimations.FadeUILabel(scene.label, 1, 0, null, 0.5f));
+		FiberCtrl.Pool.Run(FiberAnimations.ColorUISprite(scene.sprite, Color.white, new Color(1, 0, 0, 1), easeIn, 0.4f));
+		FiberCtrl.Pool.Run(FiberAnimations.ColorTextureQuad(scene.quad, Color.white, new Color(0, 0, 1, 0.5f), null, 0.3f));
+		FiberCtrl.Pool.Run(FiberAnimations.MoveTransform(scene.box, Vector3.zero, new Vector3(0, 0, 5), easeIn, 1));
+		FiberCtrl.Pool.Run(FiberAnimations.FieldOfView(scene.camera, 60, 40, 0.5f, null));
+		FiberCtrl.Pool.Run(FiberAnimations.PlayAnimationRealTime(scene.boxAnimation, 1));
+		bool fired = false;
+		FiberCtrl.Pool.Run(FiberAnimations.TimedEvent(0.25f, delegate() { fired = true; }));
+		Scene.RunFrames(3, 0.1f);
+		Print("timed event (0.25 s) fired after 3 frames of 0.1 s: {0}", fired);
+		Print("after 0.3 s: box at {0}, sprite {1}, bounce time {2}", scene.box.position, scene.sprite.color, scene.boxAnimation["Bounce"].time);
+		Scene.RunFrames(10, 0.1f);
+		Print("timed event fired after 13 frames: {0}", fired);
+		Print("label colour {0}, effect colour {1}", scene.label.color, scene.label.effectColor);
+		Print("sprite colour {0}, quad colour {1}", scene.sprite.color, scene.quad.color);
+		Print("box at {0}, field of view {1}, bounce time {2}", scene.box.position, scene.camera.fieldOfView, scene.boxAnimation["Bounce"].time);
+	}
+}

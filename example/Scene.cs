@@ -1,0 +1,147 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+/// <summary>
+/// Builds the scene that Unity would load from the game's scene and prefab files, which are not
+/// written: the example and the tests both start from it.
+/// </summary>
+public class Scene
+{
+	public GameObject root;
+	public Camera camera;
+	public CameraGradient gradient;
+	public CameraGradient sunsetGradient;
+	public Boundable element;
+	public BoundableObjectSwitch elementSwitch;
+	public GameObject props;
+	public UILabel label;
+	public UISprite sprite;
+	public TextureQuad quad;
+	public Transform box;
+	public Animation boxAnimation;
+
+	public static Scene Build()
+	{
+		Engine.Clear();
+		Scene scene = new Scene();
+		scene.root = new GameObject("Game");
+		scene.root.AddComponent<FiberCtrl>();
+		scene.BuildCamera();
+		scene.BuildElement();
+		scene.BuildProps();
+		scene.BuildWidgets();
+		return scene;
+	}
+
+	private void BuildCamera()
+	{
+		GameSettings settings = new GameSettings();
+		settings.gradientMaterial = new Material();
+		settings.gradientMaterial.name = "Gradient";
+		GameObject sky = new GameObject("SkyObject");
+		Resources.Add("SkyObject", sky);
+		settings.skyObjectPrefab = sky;
+		Resources.Add("GameSettings", settings);
+
+		GameObject go = new GameObject("Main Camera");
+		go.transform.position = new Vector3(0, 10, -20);
+		camera = go.AddComponent<Camera>();
+		gradient = go.AddComponent<CameraGradient>();
+
+		GameObject sunset = new GameObject("Sunset Gradient");
+		sunset.SetActive(false);
+		sunsetGradient = sunset.AddComponent<CameraGradient>();
+		sunsetGradient.horizonOffset = 61;
+		sunsetGradient.horizonDistance = 221;
+	}
+
+	/// <summary>
+	/// A resizable element whose switch holds two pivot sets of width-ranged objects.
+	/// </summary>
+	private void BuildElement()
+	{
+		GameObject go = new GameObject("Element");
+		go.transform.position = new Vector3(10, 0, 0);
+		go.transform.localScale = new Vector3(2, 1, 1);
+		element = go.AddComponent<Boundable>();
+		element.Bounds = new Bounds(new Vector3(0, 1, 0), new Vector3(2, 2, 2));
+		elementSwitch = go.AddComponent<BoundableObjectSwitch>();
+		elementSwitch.pivots = new BoundableObjectSwitch.PivotSwitch[]
+		{
+			Pivot(go, "Front", new float[] { 0, 2, 4, 8 }, "SmallFront", "MediumFront", "LargeFront"),
+			Pivot(go, "Back", new float[] { 0, 3, 8 }, "SmallBack", "LargeBack")
+		};
+	}
+
+	private static BoundableObjectSwitch.PivotSwitch Pivot(GameObject parent, string name, float[] widths, params string[] names)
+	{
+		BoundableObjectSwitch.PivotSwitch pivot = new BoundableObjectSwitch.PivotSwitch();
+		pivot.name = name;
+		pivot.switches = new BoundableObjectSwitch.Switch[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			pivot.switches[i] = new BoundableObjectSwitch.Switch();
+			pivot.switches[i].minWidth = widths[i];
+			pivot.switches[i].maxWidth = widths[i + 1];
+			pivot.switches[i].gameObject = new GameObject(names[i]);
+			pivot.switches[i].gameObject.transform.parent = parent.transform;
+		}
+		return pivot;
+	}
+
+	/// <summary>
+	/// Primitives to measure: two cubes, a hidden cube and an object with only a collider.
+	/// </summary>
+	private void BuildProps()
+	{
+		props = new GameObject("Props");
+		Primitive("Crate", new Vector3(0, 0.5f, 0), Vector3.one);
+		Primitive("Tower", new Vector3(3, 2, 0), new Vector3(2, 4, 2));
+		Primitive("Hidden", new Vector3(-20, 0, 0), Vector3.one).renderer.enabled = false;
+		GameObject trigger = new GameObject("Trigger");
+		trigger.AddComponent<Collider>();
+		trigger.transform.position = new Vector3(0, 6, 0);
+		trigger.transform.parent = props.transform;
+	}
+
+	private GameObject Primitive(string name, Vector3 position, Vector3 scale)
+	{
+		GameObject go = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		go.name = name;
+		go.transform.position = position;
+		go.transform.localScale = scale;
+		go.transform.parent = props.transform;
+		return go;
+	}
+
+	private void BuildWidgets()
+	{
+		GameObject ui = new GameObject("UI");
+		label = ui.AddComponent<UILabel>();
+		label.text = "Ready";
+		label.effectColor = new Color(0, 0, 0, 1);
+		sprite = new GameObject("Sprite").AddComponent<UISprite>();
+		sprite.spriteName = "star";
+		sprite.transform.parent = ui.transform;
+		GameObject quadObject = GameObject.CreatePrimitive(PrimitiveType.Quad);
+		quadObject.renderer.material = new Material();
+		quad = quadObject.AddComponent<TextureQuad>();
+		box = GameObject.CreatePrimitive(PrimitiveType.Cube).transform;
+		boxAnimation = box.gameObject.AddComponent<Animation>();
+		AnimationClip clip = new AnimationClip();
+		clip.name = "Bounce";
+		clip.length = 0.5f;
+		boxAnimation.AddClip(clip, clip.name);
+	}
+
+	/// <summary>
+	/// Runs frames of the given length.
+	/// </summary>
+	public static void RunFrames(int count, float deltaTime)
+	{
+		for (int i = 0; i < count; i++)
+		{
+			Engine.RunFrame(deltaTime);
+		}
+	}
+}
