@@ -13,6 +13,7 @@ public static class Program
 		ShowBounds();
 		ShowCameraGradient();
 		ShowFiberAnimations();
+		ShowLevel();
 	}
 
 	private static void Print(string format, params object[] args)
@@ -110,5 +111,42 @@ public static class Program
 		Print("label colour {0}, effect colour {1}", scene.label.color, scene.label.effectColor);
 		Print("sprite colour {0}, quad colour {1}", scene.sprite.color, scene.quad.color);
 		Print("box at {0}, field of view {1}, bounce time {2}", scene.box.position, scene.camera.fieldOfView, scene.boxAnimation["Bounce"].time);
+	}
+
+	private static void ShowLevel()
+	{
+		Print("== Level module and game camera (J4, J5, J6)");
+		Scene scene = Scene.Build();
+		scene.module.Spawn(new Vector2(0, 40));
+		Building building = (Building)scene.module.Elements[0];
+		Print("spawned: {0}", scene.module.Elements.Count);
+		Print("building pivot at {0}, scale {1}", building.Pivot.position, building.Pivot.localScale);
+		foreach (GameElementTraits element in scene.module.Elements)
+		{
+			element.gameObject.SendMessage("OnDrawGizmos");
+		}
+		foreach (Gizmos.Shape shape in Gizmos.drawn)
+		{
+			Print("gizmo: {0}", shape);
+		}
+
+		scene.module.GameEntered(scene.game, 0);
+		Transform camera = scene.gameCamera.transform;
+		Scene.RunFrames(5, 0.1f);
+		Print("camera height before the zone: {0}", camera.position.y);
+		GameObject zone = scene.module.Elements[1].gameObject;
+		zone.SendMessage("OnTriggerEnter", scene.player);
+		Scene.RunFrames(5, 0.1f);
+		Print("camera height after 0.5 s inside the zone (target {0}): {1}", ((CameraZone)scene.module.Elements[1]).WorldCameraPosition, camera.position.y);
+		Scene.RunFrames(20, 0.1f);
+		Print("camera height after 2.5 s inside the zone: {0}", camera.position.y);
+		zone.SendMessage("OnTriggerExit", scene.player);
+		camera.position = new Vector3(0, 12, -20);
+		Scene.RunFrames(5, 0.1f);
+		Print("camera height after the zone (moved to 12): {0}", camera.position.y);
+		zone.SendMessage("OnTriggerEnter", scene.player);
+		scene.module.GameExited(scene.game);
+		Scene.RunFrames(5, 0.1f);
+		Print("camera height after the player re-entered and the game exited: {0}", camera.position.y);
 	}
 }

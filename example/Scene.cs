@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -19,6 +21,10 @@ public class Scene
 	public TextureQuad quad;
 	public Transform box;
 	public Animation boxAnimation;
+	public GameCamera gameCamera;
+	public Game game;
+	public LevelModule module;
+	public Collider player;
 
 	public static Scene Build()
 	{
@@ -30,6 +36,8 @@ public class Scene
 		scene.BuildElement();
 		scene.BuildProps();
 		scene.BuildWidgets();
+		scene.game = new Game(scene.gameCamera);
+		scene.BuildLevel();
 		return scene;
 	}
 
@@ -47,6 +55,7 @@ public class Scene
 		go.transform.position = new Vector3(0, 10, -20);
 		camera = go.AddComponent<Camera>();
 		gradient = go.AddComponent<CameraGradient>();
+		gameCamera = go.AddComponent<GameCamera>();
 
 		GameObject sunset = new GameObject("Sunset Gradient");
 		sunset.SetActive(false);
@@ -132,6 +141,60 @@ public class Scene
 		clip.name = "Bounce";
 		clip.length = 0.5f;
 		boxAnimation.AddClip(clip, clip.name);
+	}
+
+	/// <summary>
+	/// The level elements' prefabs, and a module holding a building (bounds y 0 to 4), a camera zone
+	/// (bounds y 0 to 10 at y 5, camera position 0.3) and a camera location, with a player collider.
+	/// </summary>
+	private void BuildLevel()
+	{
+		GameObject building = ElementPrefab("Elements/Building");
+		Building buildingTraits = building.AddComponent<Building>();
+		buildingTraits.boundable = building.AddComponent<Boundable>();
+		buildingTraits.Pivot = new GameObject("Pivot").transform;
+		buildingTraits.Pivot.parent = building.transform;
+
+		GameObject zone = ElementPrefab("Elements/CameraZone");
+		CameraZone zoneTraits = zone.AddComponent<CameraZone>();
+		zoneTraits.boundable = zone.AddComponent<Boundable>();
+		zone.AddComponent<Collider>();
+		zoneTraits.Pivot = new GameObject("Pivot").transform;
+		zoneTraits.Pivot.parent = zone.transform;
+
+		ElementPrefab("Elements/CameraLocation").AddComponent<CameraLocation>();
+
+		module = new GameObject("Module").AddComponent<LevelModule>();
+		module.elementData.Add(Element("Elements/Building", new Vector3(0, 0, 10), delegate(SerializerHelper data)
+		{
+			data.Save(new Bounds(new Vector3(0, 2, 0), new Vector3(4, 4, 6)));
+		}));
+		module.elementData.Add(Element("Elements/CameraZone", new Vector3(0, 5, 20), delegate(SerializerHelper data)
+		{
+			data.Save(new Bounds(new Vector3(0, 5, 0), new Vector3(6, 10, 10)));
+			data.Save(0.3f);
+		}));
+		module.elementData.Add(Element("Elements/CameraLocation", new Vector3(0, 3, 30), delegate(SerializerHelper data) { }));
+
+		player = new GameObject("Player").AddComponent<Collider>();
+	}
+
+	private static GameObject ElementPrefab(string path)
+	{
+		GameObject prefab = new GameObject(Path.GetFileName(path));
+		Resources.Add(path, prefab);
+		return prefab;
+	}
+
+	public static LevelModule.ElementData Element(string prefab, Vector3 position, Action<SerializerHelper> write)
+	{
+		LevelModule.ElementData element = new LevelModule.ElementData();
+		element.prefab = prefab;
+		element.position = position;
+		MemoryStream data = new MemoryStream();
+		write(new SerializerHelper(data));
+		element.data = data.ToArray();
+		return element;
 	}
 
 	/// <summary>

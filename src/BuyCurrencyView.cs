@@ -1,9 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Fiber;
-using P31;
-using Frenetic;
+using Fibers;
 
 public class BuyCurrencyView : View, IGameView
 {

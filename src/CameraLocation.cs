@@ -1,5 +1,5 @@
 using UnityEngine;
-using Fiber;
+using Fibers;
 
 public class CameraLocation : GameElementTraits
 {
