@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using Fibers;
 using UnityEngine;
 
@@ -14,6 +15,7 @@ public static class Program
 		ShowCameraGradient();
 		ShowFiberAnimations();
 		ShowLevel();
+		ShowGameService();
 	}
 
 	private static void Print(string format, params object[] args)
@@ -148,5 +150,55 @@ public static class Program
 		scene.module.GameExited(scene.game);
 		Scene.RunFrames(5, 0.1f);
 		Print("camera height after the player re-entered and the game exited: {0}", camera.position.y);
+	}
+
+	private static void ShowGameService()
+	{
+		Print("== Game-service client (J21)");
+		Scene.Build();
+		using (GameService service = new GameService("secret"))
+		{
+			CloudInterface cloud = Scene.Cloud(service, "secret");
+			Print("game service stand-in at {0}", service.Url);
+			CloudInterface.LeagueSubmitScoreResponse submitted = new CloudInterface.LeagueSubmitScoreResponse();
+			Scene.RunUntilDone(cloud.LeagueSubmitScore("ann", 3, 1200, 7, submitted));
+			Scene.RunUntilDone(cloud.LeagueSubmitScore("bob", 3, 1500, 8, submitted));
+			Print("league submit: league {0}, period {1}, ends in {2} s, score {3} by {4}", submitted.LeagueId, submitted.PeriodId, submitted.LeagueEndsInSeconds, submitted.Score.Score, submitted.Score.UserId);
+			CloudInterface.LeagueGetScoresResponse league = new CloudInterface.LeagueGetScoresResponse();
+			Scene.RunUntilDone(cloud.LeagueGetScores("ann", 3, league));
+			Print("league get: leaderboard {0}, league {1}, period {2}", league.Leaderboard, league.LeagueId, league.PeriodId);
+			foreach (CloudScore score in league.Scores)
+			{
+				Print("  score {0} by {1} (video {2})", score.Score, score.UserId, score.VideoId);
+			}
+			foreach (CloudUser user in league.Users)
+			{
+				Print("  user {0}", user.CloudId);
+			}
+
+			CloudInterface.TournamentSubmitScoreResponse tournamentSubmit = new CloudInterface.TournamentSubmitScoreResponse();
+			Scene.RunUntilDone(cloud.TournamentSubmitScore("ann", 9, 800, 3, tournamentSubmit));
+			Print("tournament submit: score {0} on leaderboard {1}", tournamentSubmit.Score.Score, tournamentSubmit.Score.Leaderboard);
+			CloudInterface.TournamentGetScoresResponse tournament = new CloudInterface.TournamentGetScoresResponse();
+			Scene.RunUntilDone(cloud.TournamentGetScores("bob", 9, tournament));
+			Print("tournament get: leaderboard {0}, {1} score(s), best {2}", tournament.Leaderboard, tournament.Scores.Count, tournament.Scores[0].Score);
+
+			Hashtable data = new Hashtable();
+			data["distance"] = 4200;
+			CloudInterfaceBase.Response entry = new CloudInterfaceBase.Response();
+			Scene.RunUntilDone(cloud.SpecialEventSubmit("ann", 11, data, "fb-ann", new List<string> { "tw-ann" }, entry));
+			Print("special event submit: event {0}, entries {1}, sent {2}", entry.data["eventId"], entry.data["entries"], JsonSerializer.Serialize(entry.data["entry"]));
+			CloudInterface.SpecialEventGetInfoResponse info = new CloudInterface.SpecialEventGetInfoResponse();
+			Scene.RunUntilDone(cloud.SpecialEventGetInfo(info));
+			Print("special event info: event {0}, draw at {1}, ends in {2} s", info.EventId, info.SpecialEventDrawAtTimeUtcEpochSeconds, info.SpecialEventEndsInSeconds);
+
+			CloudInterface.FriendsAndUserSettingsResponse friends = new CloudInterface.FriendsAndUserSettingsResponse();
+			Scene.RunUntilDone(cloud.GetFriendsAndUserSettings("ann", friends));
+			Print("friends of ann: {0}", friends.Friends[0].CloudId);
+
+			CloudInterfaceBase.Response refused = new CloudInterfaceBase.Response();
+			Scene.RunUntilDone(Scene.Cloud(service, "wrong").SpecialEventGetInfo(refused));
+			Print("with a wrong secret: {0}", refused.error);
+		}
 	}
 }

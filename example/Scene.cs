@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Collections;
 using System.IO;
+using System.Threading;
+using Fibers;
 using UnityEngine;
 
 /// <summary>
@@ -195,6 +198,27 @@ public class Scene
 		write(new SerializerHelper(data));
 		element.data = data.ToArray();
 		return element;
+	}
+
+	/// <summary>
+	/// A game-service client pointed at the stand-in service.
+	/// </summary>
+	public static CloudInterface Cloud(GameService service, string sharedSecret)
+	{
+		return new CloudInterface(service.Url, "com.example.runner", "1.0", sharedSecret, "device-1", "production");
+	}
+
+	/// <summary>
+	/// Runs a routine on the fibers, with frames of 10 ms, until it ends (at most 10 s).
+	/// </summary>
+	public static void RunUntilDone(IEnumerator routine)
+	{
+		Fiber fiber = FiberCtrl.Pool.Run(routine);
+		for (int i = 0; i < 1000 && !fiber.IsFinished; i++)
+		{
+			Thread.Sleep(10);
+			Engine.RunFrame(0.01f);
+		}
 	}
 
 	/// <summary>

@@ -1,0 +1,5 @@
+public class CloudUser
+{
+	[JsonSerializable("_id")]
+	public string CloudId { get; private set; }
+}

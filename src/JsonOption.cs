@@ -1,0 +1,8 @@
+public enum JsonOption
+{
+	None,
+	/// <summary>
+	/// The property is a list of elements of the type given with it.
+	/// </summary>
+	Container
+}
