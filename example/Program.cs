@@ -16,6 +16,7 @@ public static class Program
 		ShowFiberAnimations();
 		ShowLevel();
 		ShowGameService();
+		ShowCharacters();
 	}
 
 	private static void Print(string format, params object[] args)
@@ -199,6 +200,46 @@ public static class Program
 			CloudInterfaceBase.Response refused = new CloudInterfaceBase.Response();
 			Scene.RunUntilDone(Scene.Cloud(service, "wrong").SpecialEventGetInfo(refused));
 			Print("with a wrong secret: {0}", refused.error);
+		}
+	}
+
+	private static void ShowCharacters()
+	{
+		Print("== Characters and the start (J15, J16, J17, J18, J22)");
+		Scene scene = Scene.Build();
+		GameDirector director = scene.director;
+		Configuration config = director.ConfigurationManager.Config;
+		foreach (CharacterDefinition definition in director.characterDatabase.entities)
+		{
+			Print("{0} ({1}): motto \"{2}\", coins {3} (normal {4}), in-app {5}; default outfit {6}, shown {7}",
+				definition.Name, definition.SkinModel.characterType, definition.MottoLocalized, definition.Price.CoinPrice, definition.Price.NormalCoinPrice,
+				definition.Price.IAP, definition.FindDefaultOutfit(config).ID, definition.SkinModel.body.material.mainTexture.name);
+		}
+
+		CharacterManager characters = director.UserSettings.Characters;
+		Character rookie = characters.Create(director.characterDatabase.GetDefinitionFromName("Rookie"));
+		characters.Current = rookie;
+		rookie.Medals = 200;
+		rookie.Rank = -1;
+		Print("Rookie with 200 medals: rank {0}, cap {1}, outfit {2}, next {3}, highest unlocked {4}, maximum unlocked rank {5}, new outfits {6}",
+			rookie.GetRank(director.rankDatabase), rookie.MaxRank, rookie.CurrentOutfitID, rookie.GetNextOutfit(director.rankDatabase).ID,
+			rookie.GetHighestUnlockedOutfit(director.rankDatabase).ID, rookie.GetMaximumUnlockedOutfit(director.rankDatabase), rookie.IsNewOutfitsAvailable(director.rankDatabase));
+		Print("magnet value with Rookie's boost: {0}; cloud value: {1}",
+			director.characterDatabase.GetPowerupValue(PowerupType.Magnet, scene.game), director.characterDatabase.GetPowerupValue(PowerupType.Cloud, scene.game));
+
+		InAppProduct product = new InAppProduct("com.example.runner.character.veteran", config.FindInAppProductInfoFromPartialId("character.veteran"));
+		Print("in-app purchase of Veteran handled: {0}, again: {1}; owned {2}, current {3}",
+			characters.TryHandleIAPPurchase(director, product), characters.TryHandleIAPPurchase(director, product), characters.Entities.Count, characters.Current.Definition.Name);
+		Print("Veteran wears the try-out outfit {0}", characters.Current.CurrentOutfitID);
+
+		director.UserSettings.Save();
+		scene = Scene.Start();
+		characters = scene.director.UserSettings.Characters;
+		Print("after a restart: current {0}", characters.Current.Definition.Name);
+		foreach (Character character in characters.Entities)
+		{
+			Print("  {0}: medals {1}, rank {2}, cap {3}, outfit {4} shown as {5}", character.Definition.Name, character.Medals,
+				character.Rank, character.MaxRank, character.CurrentOutfitID, character.Definition.SkinModel.body.material.mainTexture.name);
 		}
 	}
 }

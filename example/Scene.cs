@@ -29,19 +29,102 @@ public class Scene
 	public LevelModule module;
 	public Collider player;
 
+	public GameDirector director;
+
+	/// <summary>
+	/// A new scene with no saved settings.
+	/// </summary>
 	public static Scene Build()
+	{
+		PlayerPrefs.DeleteAll();
+		return Start();
+	}
+
+	/// <summary>
+	/// A new scene that starts from the settings saved so far.
+	/// </summary>
+	public static Scene Start()
 	{
 		Engine.Clear();
 		Scene scene = new Scene();
 		scene.root = new GameObject("Game");
+		scene.root.SetActive(false);
 		scene.root.AddComponent<FiberCtrl>();
 		scene.BuildCamera();
 		scene.BuildElement();
 		scene.BuildProps();
 		scene.BuildWidgets();
-		scene.game = new Game(scene.gameCamera);
 		scene.BuildLevel();
+		scene.BuildDirector();
+		scene.root.SetActive(true);
+		scene.game = scene.director.Game;
 		return scene;
+	}
+
+	/// <summary>
+	/// The director on the root object with its databases: two characters with outfits at ranks 0,
+	/// 10 and 25, two boards, the ranks and the powerup table.
+	/// </summary>
+	private void BuildDirector()
+	{
+		director = root.AddComponent<GameDirector>();
+		director.gameCamera = gameCamera;
+		director.missionDatabase = root.AddComponent<MissionDatabase>();
+		director.rankDatabase = root.AddComponent<RankDatabase>();
+		director.rankDatabase.medalsPerRank.AddRange(new int[] { 5, 10, 15, 20, 25, 30 });
+
+		CharacterDatabase characters = root.AddComponent<CharacterDatabase>();
+		characters.entities.Add(Character("Rookie", CharacterType.Rookie, SpecialAbility.BoostMagnet, null));
+		characters.entities.Add(Character("Veteran", CharacterType.Veteran, SpecialAbility.BoostRocket, "character.veteran"));
+		characters.powerupValues = new List<CharacterDatabase.PowerupValue>();
+		foreach (float[] values in new float[][] { new float[] { 8, 10 }, new float[] { 5, 6, 7 }, new float[] { 10, 15, 20 }, new float[] { 4, 5, 6, 7 }, new float[] { 3, 4 } })
+		{
+			CharacterDatabase.PowerupValue value = new CharacterDatabase.PowerupValue();
+			value.valuePerLevel.AddRange(values);
+			characters.powerupValues.Add(value);
+		}
+		director.characterDatabase = characters;
+
+		director.boardDatabase = root.AddComponent<BoardDatabase>();
+		foreach (string name in new string[] { "Classic", "Turntable" })
+		{
+			BoardDefinition board = new BoardDefinition();
+			board.id = name.ToLower();
+			board.Name = name;
+			director.boardDatabase.entities.Add(board);
+		}
+	}
+
+	private static CharacterDefinition Character(string name, CharacterType type, SpecialAbility ability, string partialIAPIdentifier)
+	{
+		CharacterDefinition character = new CharacterDefinition();
+		character.id = name.ToLower();
+		character.Name = name;
+		character.SkinName = "Skins/" + name;
+		character.Ability = ability;
+		character.PartialIAPIdentifier = partialIAPIdentifier;
+		character.Outfits = new List<CharacterDefinition.Outfit>();
+		string[] outfits = name == "Rookie" ? new string[] { "rookie_street", "rookie_pro", "rookie_gold" } : new string[] { "veteran_classic", "veteran_dj", "veteran_star" };
+		for (int i = 0; i < outfits.Length; i++)
+		{
+			CharacterDefinition.Outfit outfit = new CharacterDefinition.Outfit();
+			outfit.ID = outfits[i];
+			outfit.Name = outfits[i];
+			outfit.Visual = outfits[i];
+			outfit.MinimumRank = new int[] { 0, 10, 25 }[i];
+			character.Outfits.Add(outfit);
+		}
+
+		GameObject skin = new GameObject(name);
+		Resources.Add(character.SkinName, skin);
+		GamePlayerSkin skinModel = skin.AddComponent<GamePlayerSkin>();
+		skinModel.characterType = type;
+		GameObject body = GameObject.CreatePrimitive(PrimitiveType.Cube);
+		body.name = "Body";
+		body.renderer.material = new Material();
+		body.transform.parent = skin.transform;
+		skinModel.body = body.renderer;
+		return character;
 	}
 
 	private void BuildCamera()

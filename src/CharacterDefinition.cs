@@ -73,7 +73,7 @@ public class CharacterDefinition : EntityDefinition<CharacterDefinition>, IToken
 			return character.ClaimedOutfits.Contains(ID);
 		}
 
-		public bool IsUnlocked(Character character, RankDatabase rankDatabase, Configuration configuration)
+		public bool IsUnlocked(Character character, RankDatabase rankDatabase, Configuration configuration = null)
 		{
 			// Passes when rank is at least MinimumRank minus one; e.g. MinimumRank 3 unlocks at
 			// rank 2.

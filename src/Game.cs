@@ -5,8 +5,20 @@ public class Game
 {
 	public GameCamera gameCamera;
 
-	public Game(GameCamera gameCamera)
+	public Game(GameDirector director, GameCamera gameCamera)
 	{
+		Director = director;
 		this.gameCamera = gameCamera;
+	}
+
+	public GameDirector Director { get; private set; }
+
+	/// <summary>
+	/// The current character's special ability is the one active in the game.
+	/// </summary>
+	public bool IsSpecialAbilityActive(SpecialAbility ability)
+	{
+		Character current = Director.UserSettings.Characters.Current;
+		return current != null && current.Definition.Ability == ability;
 	}
 }

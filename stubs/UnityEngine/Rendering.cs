@@ -55,6 +55,7 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		public Color color = Color.white;
+		public Texture2D mainTexture;
 	}
 
 	/// <summary>

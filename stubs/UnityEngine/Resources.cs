@@ -49,9 +49,16 @@ namespace UnityEngine
 			Object asset;
 			if (!assets.TryGetValue(path, out asset) || !(asset is T))
 			{
-				return typeof(T) == typeof(Texture2D) ? (T)(Object)new Texture2D() : null;
+				return typeof(T) == typeof(Texture2D) ? (T)(Object)Blank(path) : null;
 			}
 			return asset is GameObject ? (T)asset : (T)Object.Instantiate(asset);
+		}
+
+		private static Texture2D Blank(string path)
+		{
+			Texture2D texture = new Texture2D();
+			texture.name = path;
+			return texture;
 		}
 
 		/// <summary>

@@ -1,0 +1,3 @@
+public class BoardDatabase : EntityDatabase<BoardDefinition>
+{
+}

@@ -1,0 +1,7 @@
+using System;
+
+[Serializable]
+public class BoardDefinition : EntityDefinition<BoardDefinition>
+{
+	public string Name;
+}

@@ -1,0 +1,44 @@
+using UnityEngine;
+
+/// <summary>
+/// Sits on the scene's root object and brings the game up: configuration, user settings,
+/// databases, managers and the Game.
+/// </summary>
+public class GameDirector : MonoBehaviour
+{
+	public CharacterDatabase characterDatabase;
+	public BoardDatabase boardDatabase;
+	public RankDatabase rankDatabase;
+	public MissionDatabase missionDatabase;
+	public GameCamera gameCamera;
+
+	public ConfigurationManager ConfigurationManager { get; private set; }
+	public UserSettings UserSettings { get; private set; }
+	public GameEventManager GameEventManager { get; private set; }
+	public AnalyticsManager Analytics { get; private set; }
+	public Game Game { get; private set; }
+
+	private void Awake()
+	{
+		ConfigurationManager = new ConfigurationManager();
+		GameEventManager = new GameEventManager();
+		Analytics = new AnalyticsManager();
+		UserSettings = UserSettings.Load();
+
+		characterDatabase.Initialize(ConfigurationManager);
+		characterDatabase.LoadSkins();
+		boardDatabase.Initialize(ConfigurationManager);
+
+		CharacterManager characters = UserSettings.Characters;
+		characters.SetMissionAndGameEventManagers(missionDatabase, GameEventManager, rankDatabase, ConfigurationManager);
+		characters.FindDefinitions(characterDatabase.entities);
+		UserSettings.Boards.FindDefinitions(boardDatabase.entities);
+		foreach (Character character in characters.Entities)
+		{
+			character.ApplyOutfit(ConfigurationManager.Config);
+		}
+		characterDatabase.ApplyDefaultOutfitsForNonPurchasedCharacters(characters, ConfigurationManager.Config);
+
+		Game = new Game(this, gameCamera);
+	}
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// Receives the game's events.
+/// </summary>
+public class GameEventManager
+{
+}

@@ -1,0 +1,5 @@
+public class InAppProductSale
+{
+	[JsonSerializable("percentageOff")]
+	public int PercentageOff { get; set; }
+}

@@ -1,0 +1,9 @@
+public enum SpecialAbility
+{
+	None,
+	BoostMagnet,
+	BoostCloud,
+	BoostScore2x,
+	BoostRocket,
+	BoostShield
+}
