@@ -17,6 +17,7 @@ public static class Program
 		ShowLevel();
 		ShowGameService();
 		ShowCharacters();
+		ShowAnimations();
 	}
 
 	private static void Print(string format, params object[] args)
@@ -241,5 +242,51 @@ public static class Program
 			Print("  {0}: medals {1}, rank {2}, cap {3}, outfit {4} shown as {5}", character.Definition.Name, character.Medals,
 				character.Rank, character.MaxRank, character.CurrentOutfitID, character.Definition.SkinModel.body.material.mainTexture.name);
 		}
+	}
+
+	private static void ShowAnimations()
+	{
+		Print("== Animation sets and the preview tool (J19, J20)");
+		Scene scene = Scene.Build();
+		GamePlayerSkin skin = scene.director.characterDatabase.GetDefinitionFromName("Rookie").SkinModel;
+		skin.gameObject.SetActive(true);
+		skin.LoadAnimations("Skateboard");
+		skin.animationPlayer.Play(skin.animationPlayer.GetAnimation("MainMenuIdle"));
+		skin.animationPlayer.LoadGameAnimations();
+		CharacterAnimationDatabase sets = skin.animationPlayer.database;
+		foreach (string clip in new string[] { "MainMenuIdle", "LevelUpClaim", "Run", "Jump" })
+		{
+			Print("Rookie {0}: {1} s", clip, sets.GetDuration(clip));
+		}
+		Scene.RunFrames(25, 0.1f);
+		Print("after 2.5 s: {0} plays at {1:0.##} s", skin.animationPlayer.CurrentAnimation.name, skin.animationPlayer.target["MainMenuIdle"].time);
+
+		CharacterAnimationsTool tool = scene.animationTool;
+		tool.gameObject.SetActive(true);
+		PrintPreview("preview tool started", tool);
+		tool.CurrentCharacter = scene.director.characterDatabase.GetDefinitionFromName("Rookie");
+		PrintPreview("character switched", tool);
+		tool.CurrentBoard = scene.director.boardDatabase.entities[1];
+		PrintPreview("board switched", tool);
+		tool.CurrentOutfit = tool.CurrentCharacter.Outfits[1];
+		PrintPreview("outfit switched", tool);
+		tool.ReloadSkin();
+		PrintPreview("skin reloaded", tool);
+	}
+
+	private static void PrintPreview(string step, CharacterAnimationsTool tool)
+	{
+		GamePlayerSkin skin = tool.CurrentCharacter.SkinModel;
+		string board = "none";
+		foreach (Transform child in skin.transform)
+		{
+			if (child.name.EndsWith("Board(Clone)"))
+			{
+				board = child.name;
+			}
+		}
+		Print("{0}: {1} under {2}, board {3}, outfit {4}, shadow shown {5}, playing {6} ({7} s)", step, skin.name, skin.transform.parent.name, board,
+			skin.body.material.mainTexture.name, skin.Shadow.gameObject.activeSelf, skin.animationPlayer.CurrentAnimation.name,
+			skin.animationPlayer.database.GetDuration(skin.animationPlayer.CurrentAnimation.name));
 	}
 }

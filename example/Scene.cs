@@ -30,6 +30,7 @@ public class Scene
 	public Collider player;
 
 	public GameDirector director;
+	public CharacterAnimationsTool animationTool;
 
 	/// <summary>
 	/// A new scene with no saved settings.
@@ -56,6 +57,7 @@ public class Scene
 		scene.BuildWidgets();
 		scene.BuildLevel();
 		scene.BuildDirector();
+		scene.BuildAnimationTool();
 		scene.root.SetActive(true);
 		scene.game = scene.director.Game;
 		return scene;
@@ -91,6 +93,9 @@ public class Scene
 			BoardDefinition board = new BoardDefinition();
 			board.id = name.ToLower();
 			board.Name = name;
+			board.boardClass = name == "Classic" ? BoardDefinition.BoardClass.Standard : BoardDefinition.BoardClass.DJ;
+			board.model = new GameObject(name + "Board");
+			Resources.Add("Boards/" + name, board.model);
 			director.boardDatabase.entities.Add(board);
 		}
 	}
@@ -124,7 +129,65 @@ public class Scene
 		body.renderer.material = new Material();
 		body.transform.parent = skin.transform;
 		skinModel.body = body.renderer;
+		skinModel.Shadow = new GameObject("Shadow").transform;
+		skinModel.Shadow.parent = skin.transform;
+
+		skinModel.animationPlayer = skin.AddComponent<AnimationPlayer>();
+		skinModel.animationPlayer.target = skin.AddComponent<Animation>();
+		CharacterAnimationDatabase animations = skin.AddComponent<CharacterAnimationDatabase>();
+		skinModel.animationPlayer.database = animations;
+		float pace = type == CharacterType.Rookie ? 1 : 1.5f;
+		animations.databases = new CharacterAnimationDatabase.DatabaseReference[]
+		{
+			AnimationSets(name, "Skateboard", pace, "MainMenuIdle", "LevelUpIdle", "LevelUpClaim"),
+			AnimationSets(name, "DJ", pace, "MainMenuIdle", "Scratch")
+		};
 		return character;
+	}
+
+	/// <summary>
+	/// Registers a menu set with the named clips and a game set (Run, Jump and a game MainMenuIdle)
+	/// for a character; clip lengths grow with the pace.
+	/// </summary>
+	private static CharacterAnimationDatabase.DatabaseReference AnimationSets(string character, string type, float pace, params string[] menuClips)
+	{
+		CharacterAnimationDatabase.DatabaseReference reference = new CharacterAnimationDatabase.DatabaseReference();
+		reference.databaseType = type;
+		reference.MenuDatabase = string.Format("Animations/{0}/{1}Menu", character, type);
+		reference.GameDatabase = string.Format("Animations/{0}/{1}Game", character, type);
+		Resources.Add(reference.MenuDatabase, AnimationSet(pace, menuClips));
+		Resources.Add(reference.GameDatabase, AnimationSet(pace * 0.5f, "Run", "Jump", "MainMenuIdle"));
+		return reference;
+	}
+
+	private static AnimationDatabase AnimationSet(float pace, params string[] clips)
+	{
+		AnimationDatabase set = new AnimationDatabase();
+		for (int i = 0; i < clips.Length; i++)
+		{
+			AnimationDatabase.AnimationEntry entry = new AnimationDatabase.AnimationEntry();
+			entry.name = clips[i];
+			entry.clip = new AnimationClip();
+			entry.clip.name = clips[i];
+			entry.clip.length = pace * (i + 1);
+			entry.clip.wrapMode = clips[i].EndsWith("Idle") || clips[i] == "Run" ? WrapMode.Loop : WrapMode.Once;
+			set.animations.Add(entry);
+		}
+		return set;
+	}
+
+	/// <summary>
+	/// The animation preview tool on the scene's databases, inactive until the host starts it.
+	/// </summary>
+	private void BuildAnimationTool()
+	{
+		GameObject go = new GameObject("AnimationPreview");
+		go.SetActive(false);
+		animationTool = go.AddComponent<CharacterAnimationsTool>();
+		animationTool.characterDatabase = director.characterDatabase;
+		animationTool.boardDatabase = director.boardDatabase;
+		animationTool.skinner = new GameObject("Skinner").AddComponent<GamePlayerSkinner>();
+		animationTool.skinner.transform.parent = go.transform;
 	}
 
 	private void BuildCamera()

@@ -1,7 +1,16 @@
 using System;
+using UnityEngine;
 
 [Serializable]
 public class BoardDefinition : EntityDefinition<BoardDefinition>
 {
+	public enum BoardClass
+	{
+		Standard,
+		DJ
+	}
+
 	public string Name;
+	public BoardClass boardClass;
+	public GameObject model;
 }

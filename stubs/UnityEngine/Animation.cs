@@ -6,11 +6,19 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
+	public enum WrapMode
+	{
+		Once,
+		Loop
+	}
+
 	public class AnimationClip : Object
 	{
 		public float length;
+		public WrapMode wrapMode;
 	}
 
+	[Serializable]
 	public class AnimationState
 	{
 		public AnimationClip clip;
@@ -28,6 +36,7 @@ namespace UnityEngine
 	public class Animation : Behaviour, IEnumerable
 	{
 		private readonly List<AnimationState> states = new List<AnimationState>();
+		private readonly List<AnimationState> queue = new List<AnimationState>();
 
 		public AnimationState this[string name]
 		{
@@ -53,7 +62,28 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Stops every other state and plays this one from where it is.
+		/// Removes the states that play the clip.
+		/// </summary>
+		public void RemoveClip(AnimationClip clip)
+		{
+			states.RemoveAll(delegate(AnimationState state) { return state.clip == clip; });
+			queue.RemoveAll(delegate(AnimationState state) { return state.clip == clip; });
+		}
+
+		/// <summary>
+		/// Plays the animation once the ones playing now have ended.
+		/// </summary>
+		public void PlayQueued(string animation)
+		{
+			AnimationState state = this[animation];
+			if (state != null)
+			{
+				queue.Add(state);
+			}
+		}
+
+		/// <summary>
+		/// Stops every other state and the queue, and plays this one from where it is.
 		/// </summary>
 		public bool Play(string animation)
 		{
@@ -62,6 +92,7 @@ namespace UnityEngine
 			{
 				return false;
 			}
+			queue.Clear();
 			foreach (AnimationState state in states)
 			{
 				if (state != played)
@@ -89,21 +120,31 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Playing states advance by the frame time and stop at their clip's end.
+		/// Playing states advance by the frame time; at their clip's end they loop or stop, and when
+		/// none plays the next queued one starts.
 		/// </summary>
 		private void Update()
 		{
-			foreach (AnimationState state in states.ToArray())
+			bool playing = false;
+			foreach (AnimationState state in states)
 			{
 				if (state.enabled)
 				{
 					state.time += Time.deltaTime;
 					if (state.time >= state.length)
 					{
-						state.enabled = false;
-						state.time = 0;
+						state.time = state.clip.wrapMode == WrapMode.Loop ? state.time - state.length : 0;
+						state.enabled = state.clip.wrapMode == WrapMode.Loop;
 					}
+					playing |= state.enabled;
 				}
+			}
+			if (!playing && queue.Count > 0)
+			{
+				AnimationState next = queue[0];
+				queue.RemoveAt(0);
+				next.enabled = true;
+				next.weight = 1;
 			}
 		}
 
