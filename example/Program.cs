@@ -18,6 +18,7 @@ public static class Program
 		ShowGameService();
 		ShowCharacters();
 		ShowAnimations();
+		ShowShop();
 	}
 
 	private static void Print(string format, params object[] args)
@@ -228,7 +229,7 @@ public static class Program
 		Print("magnet value with Rookie's boost: {0}; cloud value: {1}",
 			director.characterDatabase.GetPowerupValue(PowerupType.Magnet, scene.game), director.characterDatabase.GetPowerupValue(PowerupType.Cloud, scene.game));
 
-		InAppProduct product = new InAppProduct("com.example.runner.character.veteran", config.FindInAppProductInfoFromPartialId("character.veteran"));
+		InAppProduct product = director.InAppPurchaseManager.FindProduct("character.veteran");
 		Print("in-app purchase of Veteran handled: {0}, again: {1}; owned {2}, current {3}",
 			characters.TryHandleIAPPurchase(director, product), characters.TryHandleIAPPurchase(director, product), characters.Entities.Count, characters.Current.Definition.Name);
 		Print("Veteran wears the try-out outfit {0}", characters.Current.CurrentOutfitID);
@@ -288,5 +289,64 @@ public static class Program
 		Print("{0}: {1} under {2}, board {3}, outfit {4}, shadow shown {5}, playing {6} ({7} s)", step, skin.name, skin.transform.parent.name, board,
 			skin.body.material.mainTexture.name, skin.Shadow.gameObject.activeSelf, skin.animationPlayer.CurrentAnimation.name,
 			skin.animationPlayer.database.GetDuration(skin.animationPlayer.CurrentAnimation.name));
+	}
+
+	private static void ShowShop()
+	{
+		Print("== The shop and the store (J10, J11, J12, J13)");
+		Scene scene = Scene.Build();
+		UserSettings settings = scene.director.UserSettings;
+		BuyCurrencyView shop = scene.game.GameMenu.OverlayViews.PushView<BuyCurrencyView>();
+		Scene.RunFrames(5, 0.1f);
+		Print("shop open: {0}; controller on {1}; bucks: \"{2}\"", shop.gameObject.activeSelf, ControllerInputManager.Instance.CurrentView.name, shop.bucksDescription.text);
+		foreach (GameObject root in new GameObject[] { shop.coinsRoot, shop.bucksRoot })
+		{
+			foreach (Transform row in root.transform)
+			{
+				BuyCurrencyItem item = row.GetComponent<BuyCurrencyItem>();
+				Print("  {0} row at {1}: price {2}, amount {3} (shown {4}), sale {5} {6} -> {7}, background {8}", root.name, row.localPosition, item.priceLabel.text,
+					item.amountLabel.text, item.amountLabel.gameObject.activeSelf, item.salePivot.activeSelf, item.saleOldAmount.text, item.saleNewAmount.text, item.background.color);
+			}
+		}
+		PrintShop(shop, settings);
+		BuyBoardItem board = shop.boardItems[0];
+		Print("board offer: bought {0}, not bought {1}, price {2}, sale {3} {4} {5}", board.bought.activeSelf, board.notBought.activeSelf, board.uiItem.priceLabel.text,
+			board.salePivot.activeSelf, board.salePriceLabel.text, board.salePercentageOffLabel.text);
+		Print("remove ads: shown {0}, price {1}", shop.removeAdsPivot.activeSelf, shop.removeAdsPriceLabel.text);
+
+		shop.Clicked(shop.coinsRoot.transform.Find("CoinsItem(Clone)").gameObject);
+		Scene.RunFrames(2, 0.1f);
+		Print("tapped a coin pack (the store answers unpaid): coins {0}", settings.Coins);
+		shop.FollowClicked();
+		shop.FollowClicked();
+		Print("tapped follow twice: coins {0}", settings.Coins);
+		PrintShop(shop, settings);
+		shop.RestorePurchaseClicked();
+		Scene.RunFrames(4, 0.1f);
+		MessageBoxView message = (MessageBoxView)scene.game.GameMenu.OverlayViews.Top;
+		Print("tapped restore: message \"{0}\" [{1}]", message.messageLabel.text, message.buttonLabel.text);
+		message.ButtonClicked();
+		shop.tab.TabClicked(1);
+		Print("switched tab: coins tab {0}, bucks tab {1}", shop.tabs[0].activeSelf, shop.tabs[1].activeSelf);
+		shop.CloseButtonClicked();
+		Scene.RunFrames(6, 0.1f);
+		Print("closed: finished {0}, shown {1}", shop.Finished, shop.gameObject.activeSelf);
+
+		BuyButton button = scene.buyButton;
+		CharacterDefinition rookie = scene.director.characterDatabase.GetDefinitionFromName("Rookie");
+		button.UpdateUI(scene.game, rookie.Price);
+		Print("price button for Rookie: coins {0} (shown {1}), sale {2}, was {3}", button.coinsLabel.text, button.coinsPivot.activeSelf, button.salePivot.activeSelf, button.saleOldPriceLabel.text);
+		button.OnPurchase(delegate(bool success)
+		{
+			Print("buying Rookie: {0}, coins left {1}", success, settings.Coins);
+		});
+		button.BuyButtonClicked();
+		button.BuyButtonClicked();
+	}
+
+	private static void PrintShop(BuyCurrencyView shop, UserSettings settings)
+	{
+		Print("tabs shown {0} {1}; like {2} (button {3}, checkmark {4}); follow {5} (button {6}, checkmark {7})", shop.tabs[0].activeSelf, shop.tabs[1].activeSelf,
+			shop.facebookLikeRewardLabel.text, shop.likeButton.activeSelf, shop.likeCheckmark.activeSelf, shop.twitterFollowRewardLabel.text, shop.followButton.activeSelf, shop.followCheckmark.activeSelf);
 	}
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Fibers;
 using UnityEngine;
@@ -31,6 +32,9 @@ public class Scene
 
 	public GameDirector director;
 	public CharacterAnimationsTool animationTool;
+	public GameMenu menu;
+	public BuyCurrencyView shop;
+	public BuyButton buyButton;
 
 	/// <summary>
 	/// A new scene with no saved settings.
@@ -58,6 +62,7 @@ public class Scene
 		scene.BuildLevel();
 		scene.BuildDirector();
 		scene.BuildAnimationTool();
+		scene.BuildMenu();
 		scene.root.SetActive(true);
 		scene.game = scene.director.Game;
 		return scene;
@@ -69,6 +74,7 @@ public class Scene
 	/// </summary>
 	private void BuildDirector()
 	{
+		root.AddComponent<ControllerInputManager>();
 		director = root.AddComponent<GameDirector>();
 		director.gameCamera = gameCamera;
 		director.missionDatabase = root.AddComponent<MissionDatabase>();
@@ -94,6 +100,7 @@ public class Scene
 			board.id = name.ToLower();
 			board.Name = name;
 			board.boardClass = name == "Classic" ? BoardDefinition.BoardClass.Standard : BoardDefinition.BoardClass.DJ;
+			board.PartialIAPIdentifier = name == "Classic" ? null : "board.turntable";
 			board.model = new GameObject(name + "Board");
 			Resources.Add("Boards/" + name, board.model);
 			director.boardDatabase.entities.Add(board);
@@ -344,6 +351,74 @@ public class Scene
 		write(new SerializerHelper(data));
 		element.data = data.ToArray();
 		return element;
+	}
+
+	/// <summary>
+	/// The menu with the currency shop (its row templates, a board offer, two tabs), a message box,
+	/// the token info view and a price button; the app store sells all but the large bucks pack.
+	/// </summary>
+	private void BuildMenu()
+	{
+		Store.Instance = new Store();
+		foreach (string product in new string[] { "character.veteran:€2.29", "coins.small:€1.09", "coins.large:€5.49", "bucks.small:€1.09", "board.turntable:€3.29", "removeads:€3.29" })
+		{
+			string[] parts = product.Split(':');
+			Store.Instance.AddProduct("com.example.runner." + parts[0], parts[1]);
+		}
+
+		menu = new GameObject("Menu").AddComponent<GameMenu>();
+		director.gameMenu = menu;
+		shop = Child<BuyCurrencyView>(menu.gameObject, "BuyCurrencyView");
+		shop.gameObject.SetActive(false);
+		shop.itemCoinsPrefab = Wire(Child<BuyCurrencyItem>(shop.gameObject, "CoinsItem")).gameObject;
+		shop.itemBucksPrefab = Wire(Child<BuyCurrencyItem>(shop.gameObject, "BucksItem")).gameObject;
+		BuyBoardItem board = Wire(Child<BuyBoardItem>(shop.gameObject, "TurntableOffer"));
+		board.partialIAPIdentifier = "board.turntable";
+		shop.boardItems = new BuyBoardItem[] { board };
+		shop.tabs = new GameObject[] { new GameObject("CoinsTab"), new GameObject("BucksTab") };
+		shop.descriptions = new UILabel[0];
+		Wire(shop);
+		shop.coinsRoot.AddComponent<UIGrid>();
+		shop.bucksRoot.AddComponent<UIGrid>();
+		Wire(Child<MessageBoxView>(menu.gameObject, "MessageBoxView")).gameObject.SetActive(false);
+		Child<TokenInfoView>(menu.gameObject, "TokenInfoView").gameObject.SetActive(false);
+		buyButton = Wire(Child<BuyButton>(menu.gameObject, "BuyButton"));
+	}
+
+	private static T Child<T>(GameObject parent, string name) where T : Component, new()
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go.AddComponent<T>();
+	}
+
+	/// <summary>
+	/// Gives each unset object, transform or component field a child of the field's name, as the
+	/// prefab would have it.
+	/// </summary>
+	public static T Wire<T>(T component) where T : Component
+	{
+		foreach (FieldInfo field in component.GetType().GetFields())
+		{
+			Type type = field.FieldType;
+			if (field.GetValue(component) != null || !(type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type)))
+			{
+				continue;
+			}
+			GameObject child = new GameObject(field.Name);
+			child.transform.parent = component.transform;
+			object value = child;
+			if (type == typeof(Transform))
+			{
+				value = child.transform;
+			}
+			else if (type != typeof(GameObject))
+			{
+				value = Wire(child.AddComponent(type));
+			}
+			field.SetValue(component, value);
+		}
+		return component;
 	}
 
 	/// <summary>

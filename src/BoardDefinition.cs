@@ -11,6 +11,7 @@ public class BoardDefinition : EntityDefinition<BoardDefinition>
 	}
 
 	public string Name;
+	public string PartialIAPIdentifier;
 	public BoardClass boardClass;
 	public GameObject model;
 }

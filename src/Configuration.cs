@@ -20,6 +20,27 @@ public class Configuration
 	[JsonSerializable("theoExpireDay")]
 	public int TheoExpireDay { get; set; }
 
+	[JsonSerializable("shopItems", JsonOption.Container, typeof(ShopItem))]
+	public List<ShopItem> ShopItems { get; set; }
+
+	[JsonSerializable("tokens", JsonOption.Container, typeof(TokenDefinition))]
+	public List<TokenDefinition> Tokens { get; set; }
+
+	public List<ShopItem> ShopCoins
+	{
+		get { return ShopItems.FindAll(delegate(ShopItem item) { return item.Type == ShopItemType.Coins; }); }
+	}
+
+	public List<ShopItem> ShopBucks
+	{
+		get { return ShopItems.FindAll(delegate(ShopItem item) { return item.Type == ShopItemType.Bucks; }); }
+	}
+
+	public ShopItem FindShopItem(ShopItemType type)
+	{
+		return ShopItems.Find(delegate(ShopItem item) { return item.Type == type; });
+	}
+
 	[JsonSerializable("inAppProducts", JsonOption.Container, typeof(InAppProductTactileInfo))]
 	public List<InAppProductTactileInfo> InAppProducts { get; set; }
 

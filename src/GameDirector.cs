@@ -11,11 +11,13 @@ public class GameDirector : MonoBehaviour
 	public RankDatabase rankDatabase;
 	public MissionDatabase missionDatabase;
 	public GameCamera gameCamera;
+	public GameMenu gameMenu;
 
 	public ConfigurationManager ConfigurationManager { get; private set; }
 	public UserSettings UserSettings { get; private set; }
 	public GameEventManager GameEventManager { get; private set; }
 	public AnalyticsManager Analytics { get; private set; }
+	public InAppPurchaseManager InAppPurchaseManager { get; private set; }
 	public Game Game { get; private set; }
 
 	private void Awake()
@@ -24,6 +26,8 @@ public class GameDirector : MonoBehaviour
 		GameEventManager = new GameEventManager();
 		Analytics = new AnalyticsManager();
 		UserSettings = UserSettings.Load();
+		UserSettings.Tokens.Definitions = ConfigurationManager.Config.Tokens;
+		InAppPurchaseManager = new InAppPurchaseManager(this, Store.Instance);
 
 		characterDatabase.Initialize(ConfigurationManager);
 		characterDatabase.LoadSkins();
@@ -39,6 +43,7 @@ public class GameDirector : MonoBehaviour
 		}
 		characterDatabase.ApplyDefaultOutfitsForNonPurchasedCharacters(characters, ConfigurationManager.Config);
 
-		Game = new Game(this, gameCamera);
+		Game = new Game(this, gameCamera, gameMenu);
+		gameMenu.Initialize(Game);
 	}
 }

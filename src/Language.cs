@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -18,5 +19,13 @@ public static class Language
 			strings = (Hashtable)JsonSerializer.Deserialize(Resources.Load<TextAsset>("Languages/English").text);
 		}
 		return strings.ContainsKey(key) ? (string)strings[key] : key;
+	}
+
+	/// <summary>
+	/// With thousands separators, as in 12,500.
+	/// </summary>
+	public static string FormatNumber(int number)
+	{
+		return number.ToString("N0", CultureInfo.GetCultureInfo("en-US"));
 	}
 }

@@ -1,3 +1,5 @@
+using System;
+
 /// <summary>
 /// What something costs: coins, bucks, an in-app product or a token; a sale takes a percentage
 /// off the coin and bucks prices.
@@ -35,5 +37,40 @@ public class PriceDefinition
 	public int BucksPrice
 	{
 		get { return NormalBucksPrice * (100 - SalePercentageOff) / 100; }
+	}
+
+	/// <summary>
+	/// Pays the price: coins or bucks are taken when the user has enough, an in-app price goes
+	/// through the store, and a token price is met when the token's level has reached its amount.
+	/// </summary>
+	public void DoPurchase(Game game, Action<bool> onComplete)
+	{
+		UserSettings settings = game.Director.UserSettings;
+		bool paid = true;
+		if (CoinPrice > 0)
+		{
+			paid = settings.Coins >= CoinPrice;
+			settings.Coins -= paid ? CoinPrice : 0;
+		}
+		else if (BucksPrice > 0)
+		{
+			paid = settings.Bucks >= BucksPrice;
+			settings.Bucks -= paid ? BucksPrice : 0;
+		}
+		else if (!string.IsNullOrEmpty(IAP))
+		{
+			FiberCtrl.Pool.Run(game.Director.InAppPurchaseManager.Purchase(IAP, onComplete));
+			return;
+		}
+		else if (!string.IsNullOrEmpty(TokenID))
+		{
+			TokenDefinition token = settings.Tokens.GetTokenDefinition(TokenID);
+			paid = token != null && settings.Tokens.GetTokenLevel(TokenID) >= token.Amount;
+		}
+		if (paid)
+		{
+			settings.Save();
+		}
+		onComplete(paid);
 	}
 }

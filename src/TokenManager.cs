@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// The tokens the player has collected, by token id.
@@ -13,6 +14,16 @@ public class TokenManager
 
 	[JsonSerializable("levels")]
 	public Hashtable Levels { get; set; }
+
+	/// <summary>
+	/// The configured token definitions, set when the game starts.
+	/// </summary>
+	public List<TokenDefinition> Definitions { get; set; }
+
+	public TokenDefinition GetTokenDefinition(string tokenId)
+	{
+		return Definitions.Find(delegate(TokenDefinition definition) { return definition.ID == tokenId; });
+	}
 
 	public int GetTokenLevel(string tokenId)
 	{

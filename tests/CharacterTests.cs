@@ -100,7 +100,7 @@ public class CharacterTests
 	[Fact]
 	public void InAppPurchaseCreatesTheCharacterOnceAndSavesAtOnce()
 	{
-		InAppProduct product = new InAppProduct("veteran", director.ConfigurationManager.Config.FindInAppProductInfoFromPartialId("character.veteran"));
+		InAppProduct product = director.InAppPurchaseManager.FindProduct("character.veteran");
 		Assert.True(characters.TryHandleIAPPurchase(director, product));
 		Assert.True(characters.TryHandleIAPPurchase(director, product));
 		Assert.Single(characters.Entities);

@@ -1,4 +1,5 @@
-// Stand-in for the Unity engine's PlayerPrefs (kept in memory) and SystemInfo (read from .NET).
+// Stand-in for the Unity engine's PlayerPrefs (kept in memory), SystemInfo (read from .NET) and
+// Application (opening a web page writes its address).
 using System;
 using System.Collections.Generic;
 
@@ -42,6 +43,14 @@ namespace UnityEngine
 		public static int processorCount
 		{
 			get { return Environment.ProcessorCount; }
+		}
+	}
+
+	public static class Application
+	{
+		public static void OpenURL(string url)
+		{
+			Console.WriteLine("Open URL: " + url);
 		}
 	}
 }

@@ -1,0 +1,5 @@
+public enum IViewFadeDirection
+{
+	In,
+	Out
+}

@@ -1,0 +1,9 @@
+public enum ShopItemType
+{
+	Coins,
+	Bucks,
+	Board,
+	FacebookLike,
+	TwitterFollow,
+	RemoveAds
+}
