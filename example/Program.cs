@@ -18,7 +18,9 @@ public static class Program
 		ShowGameService();
 		ShowCharacters();
 		ShowAnimations();
-		ShowShop();
+		Scene scene = ShowShop();
+		ShowCelebration(scene, scene.director.UserSettings.Characters.Current);
+		ShowControllerNavigation(scene);
 	}
 
 	private static void Print(string format, params object[] args)
@@ -291,7 +293,7 @@ public static class Program
 			skin.animationPlayer.database.GetDuration(skin.animationPlayer.CurrentAnimation.name));
 	}
 
-	private static void ShowShop()
+	private static Scene ShowShop()
 	{
 		Print("== The shop and the store (J10, J11, J12, J13)");
 		Scene scene = Scene.Build();
@@ -339,9 +341,74 @@ public static class Program
 		button.OnPurchase(delegate(bool success)
 		{
 			Print("buying Rookie: {0}, coins left {1}", success, settings.Coins);
+			if (success)
+			{
+				settings.Characters.Current = settings.Characters.Create(rookie);
+			}
 		});
 		button.BuyButtonClicked();
 		button.BuyButtonClicked();
+		return scene;
+	}
+
+	private static void ShowCelebration(Scene scene, Character character)
+	{
+		Print("== Character-bought celebration (J14)");
+		GamePlayerSkin skin = character.Definition.SkinModel;
+		skin.transform.parent = scene.menuSlot;
+		skin.gameObject.SetActive(true);
+		scene.director.GameEventManager.EventFired += delegate(GameEventType type, int total, string parameter)
+		{
+			Print("event {0} ({1}), total {2}", type, parameter, total);
+		};
+		CharacterBoughtView view = scene.game.GameMenu.OverlayViews.PushView<CharacterBoughtView>();
+		view.Show(character);
+		ShareButton share = view.shareButton.GetInstanceAs<ShareButton>();
+		Print("celebrating {0}: level-up sound {1}, confetti {2}; skin under {3} on layer {4}, playing {5}; share reward {6} in coins {7}", view.characterName.text,
+			scene.director.Sounds.levelUp.isPlaying, view.confetti.isPlaying, skin.transform.parent.name, skin.gameObject.layer,
+			skin.animationPlayer.CurrentAnimation.name, share.rewardLabel.text, share.coinsIcon.activeSelf);
+		Scene.RunFrames(35, 0.1f);
+		Print("after 3.5 s playing {0}", skin.animationPlayer.CurrentAnimation.name);
+		share.Clicked();
+		Scene.RunFrames(3, 0.1f);
+		Print("shared: coins {0}", scene.director.UserSettings.Coins);
+		view.CloseClicked();
+		view.CloseClicked();
+		Scene.RunFrames(5, 0.1f);
+		Print("closed: view shown {0}; skin under {1} on layer {2}, playing {3}", view.gameObject.activeSelf, skin.transform.parent.name, skin.gameObject.layer,
+			skin.animationPlayer.CurrentAnimation.name);
+	}
+
+	private static void ShowControllerNavigation(Scene scene)
+	{
+		Print("== Controller navigation (J9)");
+		scene.game.GameMenu.OverlayViews.PushView<BuyCurrencyView>();
+		Scene.RunFrames(5, 0.1f);
+		PrintSelection("shop open", scene);
+		foreach (ControllerInputManager.Direction direction in new ControllerInputManager.Direction[] { ControllerInputManager.Direction.RIGHT,
+			ControllerInputManager.Direction.RIGHT, ControllerInputManager.Direction.RIGHT, ControllerInputManager.Direction.LEFT })
+		{
+			ControllerInputManager.Instance.DirectionPressed(direction);
+			PrintSelection(direction.ToString(), scene);
+		}
+	}
+
+	private static void PrintSelection(string step, Scene scene)
+	{
+		string selected = "";
+		string blinking = "";
+		foreach (ButtonGroup group in new ButtonGroup[] { scene.tabButtons, scene.sideButtons })
+		{
+			if (group.IsInGroup)
+			{
+				selected = group.LastSelected.name;
+			}
+			foreach (Transform button in group.activeSelectables)
+			{
+				blinking += button.gameObject.renderer.enabled ? "" : button.name;
+			}
+		}
+		Print("{0}: selected {1}, blinking (hidden now) {2}", step, selected, blinking);
 	}
 
 	private static void PrintShop(BuyCurrencyView shop, UserSettings settings)

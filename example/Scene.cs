@@ -35,6 +35,10 @@ public class Scene
 	public GameMenu menu;
 	public BuyCurrencyView shop;
 	public BuyButton buyButton;
+	public CharacterBoughtView celebration;
+	public Transform menuSlot;
+	public ButtonGroup tabButtons;
+	public ButtonGroup sideButtons;
 
 	/// <summary>
 	/// A new scene with no saved settings.
@@ -75,6 +79,8 @@ public class Scene
 	private void BuildDirector()
 	{
 		root.AddComponent<ControllerInputManager>();
+		root.AddComponent<SoundManager>().levelUp = Child<AudioSource>(root, "LevelUpSound");
+		menuSlot = new GameObject("MenuSlot").transform;
 		director = root.AddComponent<GameDirector>();
 		director.gameCamera = gameCamera;
 		director.missionDatabase = root.AddComponent<MissionDatabase>();
@@ -383,6 +389,45 @@ public class Scene
 		Wire(Child<MessageBoxView>(menu.gameObject, "MessageBoxView")).gameObject.SetActive(false);
 		Child<TokenInfoView>(menu.gameObject, "TokenInfoView").gameObject.SetActive(false);
 		buyButton = Wire(Child<BuyButton>(menu.gameObject, "BuyButton"));
+
+		celebration = Child<CharacterBoughtView>(menu.gameObject, "CharacterBoughtView");
+		celebration.gameObject.SetActive(false);
+		Wire(celebration);
+		celebration.shareButton.prefab = Wire(Prefab<ShareButton>("UI/ShareButton")).gameObject;
+		celebration.background.prefab = Wire(Prefab<CelebrationBackground>("UI/CelebrationBackground")).gameObject;
+
+		Camera uiCamera = Child<Camera>(root, "UI Camera");
+		uiCamera.cullingMask = 1 << 5;
+		uiCamera.gameObject.AddComponent<UICamera>();
+		tabButtons = Buttons("TabButtons", ButtonGroup.GroupType.HORIZONTAL, new Vector3(-3, -1, 10), new Vector3(-1, -1, 10), new Vector3(1, -1, 10));
+		sideButtons = Buttons("SideButtons", ButtonGroup.GroupType.VERTICAL, new Vector3(4, -1, 10), new Vector3(4, 1, 10));
+		NGUITools.SetLayer(menu.gameObject, 5);
+	}
+
+	/// <summary>
+	/// A group of cube buttons in the shop, entered at the button closest to the selection.
+	/// </summary>
+	private ButtonGroup Buttons(string name, ButtonGroup.GroupType type, params Vector3[] positions)
+	{
+		ButtonGroup group = Child<ButtonGroup>(shop.gameObject, name);
+		group.groupType = type;
+		group.behaviorOnEnter = AbstractGroup.BehaviorOnEnter.GO_TO_CLOSEST;
+		group.selectionRoots.Add(group.transform);
+		for (int i = 0; i < positions.Length; i++)
+		{
+			GameObject button = GameObject.CreatePrimitive(PrimitiveType.Cube);
+			button.name = name + i;
+			button.transform.position = positions[i];
+			button.transform.parent = group.transform;
+		}
+		return group;
+	}
+
+	private static T Prefab<T>(string path) where T : Component, new()
+	{
+		GameObject prefab = new GameObject(Path.GetFileName(path));
+		Resources.Add(path, prefab);
+		return prefab.AddComponent<T>();
 	}
 
 	private static T Child<T>(GameObject parent, string name) where T : Component, new()

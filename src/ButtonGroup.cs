@@ -196,8 +196,7 @@ public class ButtonGroup : AbstractGroup
 
 		Camera newCam = null;
 
-		// The list is cleared here and filled by nothing in this method; the count check below
-		// then resets the selection.
+		// The active buttons (objects with a collider) under the selection roots.
 		activeSelectables.Clear();
 		
 		foreach (Transform t in selectionRoots)
@@ -205,6 +204,14 @@ public class ButtonGroup : AbstractGroup
 			if (t != null && newCam == null)
 			{
 				newCam = t.gameObject.GetComponentInChildren<Camera>();
+			}
+
+			if (t != null)
+			{
+				foreach (Collider button in t.gameObject.GetComponentsInChildren<Collider>(false))
+				{
+					activeSelectables.Add(button.transform);
+				}
 			}
 		}
 		

@@ -6,6 +6,11 @@ using UnityEngine;
 /// </summary>
 public class GameDirector : MonoBehaviour
 {
+	/// <summary>
+	/// The animation set the skins show in the menu.
+	/// </summary>
+	public const string MenuAnimationSet = "Skateboard";
+
 	public CharacterDatabase characterDatabase;
 	public BoardDatabase boardDatabase;
 	public RankDatabase rankDatabase;
@@ -18,11 +23,13 @@ public class GameDirector : MonoBehaviour
 	public GameEventManager GameEventManager { get; private set; }
 	public AnalyticsManager Analytics { get; private set; }
 	public InAppPurchaseManager InAppPurchaseManager { get; private set; }
+	public SoundManager Sounds { get; private set; }
 	public Game Game { get; private set; }
 
 	private void Awake()
 	{
 		ConfigurationManager = new ConfigurationManager();
+		Sounds = GetComponent<SoundManager>();
 		GameEventManager = new GameEventManager();
 		Analytics = new AnalyticsManager();
 		UserSettings = UserSettings.Load();
@@ -31,6 +38,10 @@ public class GameDirector : MonoBehaviour
 
 		characterDatabase.Initialize(ConfigurationManager);
 		characterDatabase.LoadSkins();
+		foreach (CharacterDefinition character in characterDatabase.entities)
+		{
+			character.SkinModel.LoadAnimations(MenuAnimationSet);
+		}
 		boardDatabase.Initialize(ConfigurationManager);
 
 		CharacterManager characters = UserSettings.Characters;

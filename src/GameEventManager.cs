@@ -1,6 +1,34 @@
+using System;
+using System.Collections.Generic;
+
 /// <summary>
-/// Receives the game's events.
+/// Receives the game's events and keeps a total per event type for those who follow them.
 /// </summary>
 public class GameEventManager
 {
+	private readonly Dictionary<GameEventType, int> totals = new Dictionary<GameEventType, int>();
+
+	/// <summary>
+	/// Raised with the event's type, its new total and its parameter.
+	/// </summary>
+	public event Action<GameEventType, int, string> EventFired;
+
+	public int GetTotal(GameEventType type)
+	{
+		int total;
+		totals.TryGetValue(type, out total);
+		return total;
+	}
+
+	/// <summary>
+	/// Adds the amount to the type's total when accumulating, else sets the total to it.
+	/// </summary>
+	public void FireEvent(GameEventType type, int amount, bool accumulate, string parameter)
+	{
+		totals[type] = accumulate ? GetTotal(type) + amount : amount;
+		if (EventFired != null)
+		{
+			EventFired(type, totals[type], parameter);
+		}
+	}
 }

@@ -34,6 +34,7 @@ namespace Fibers
 		private readonly Stack<IEnumerator> routines = new Stack<IEnumerator>();
 		private readonly List<Action> exitHandlers = new List<Action>();
 		private float waitTime;
+		private float waited;
 		private bool finished;
 
 		/// <summary>
@@ -70,10 +71,10 @@ namespace Fibers
 			{
 				return false;
 			}
-			if (waitTime > 0)
+			if (waited < waitTime)
 			{
-				waitTime -= Time.deltaTime;
-				if (waitTime > 0)
+				waited += Time.deltaTime;
+				if (waited < waitTime)
 				{
 					return true;
 				}
@@ -100,6 +101,7 @@ namespace Fibers
 					if (current is Wait)
 					{
 						waitTime = ((Wait)current).seconds;
+						waited = 0;
 					}
 					return true;
 				}

@@ -1,4 +1,5 @@
-// Stand-in for the NGUI UI library's widgets: nothing is drawn, the widgets keep what is set on them.
+// Stand-in for the NGUI UI library: nothing is drawn, the widgets keep what is set on them.
+using System.Collections.Generic;
 using UnityEngine;
 
 public class UIWidget : MonoBehaviour
@@ -55,4 +56,48 @@ public class UIGrid : MonoBehaviour
 /// </summary>
 public class UIEvent
 {
+}
+
+/// <summary>
+/// A camera that draws the UI: buttons on the layers it renders are navigated on its screen.
+/// </summary>
+public class UICamera : MonoBehaviour
+{
+	private static readonly List<UICamera> cameras = new List<UICamera>();
+
+	public Camera cachedCamera;
+
+	private void Awake()
+	{
+		cachedCamera = GetComponent<Camera>();
+		cameras.Add(this);
+	}
+
+	public static UICamera FindCameraForLayer(int layer)
+	{
+		cameras.RemoveAll(delegate(UICamera c) { return c == null; });
+		foreach (UICamera camera in cameras)
+		{
+			if ((camera.cachedCamera.cullingMask & (1 << layer)) != 0)
+			{
+				return camera;
+			}
+		}
+		return null;
+	}
+}
+
+public static class NGUITools
+{
+	/// <summary>
+	/// Puts the object and everything under it on the layer.
+	/// </summary>
+	public static void SetLayer(GameObject go, int layer)
+	{
+		go.layer = layer;
+		foreach (Transform child in go.transform)
+		{
+			SetLayer(child.gameObject, layer);
+		}
+	}
 }

@@ -64,6 +64,7 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float fieldOfView = 60;
+		public int cullingMask = -1;
 		public int pixelWidth = 1280;
 		public int pixelHeight = 720;
 
