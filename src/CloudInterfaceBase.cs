@@ -84,7 +84,7 @@ public class CloudInterfaceBase
 	/// <summary>
 	/// The HMAC-SHA256 of the body with the secret, in lower-case hex.
 	/// </summary>
-	public static string Sign(string secret, byte[] body)
+	private static string Sign(string secret, byte[] body)
 	{
 		using (HMACSHA256 hmac = new HMACSHA256(Encoding.UTF8.GetBytes(secret)))
 		{
