@@ -135,6 +135,7 @@ public class Scene
 
 		GameObject skin = new GameObject(name);
 		Resources.Add(character.SkinName, skin);
+		Resources.Add("NoMorph/" + character.SkinName + "NoMorph", skin);
 		GamePlayerSkin skinModel = skin.AddComponent<GamePlayerSkin>();
 		skinModel.characterType = type;
 		GameObject body = GameObject.CreatePrimitive(PrimitiveType.Cube);
@@ -366,10 +367,10 @@ public class Scene
 	private void BuildMenu()
 	{
 		Store.Instance = new Store();
-		foreach (string product in new string[] { "character.veteran:€2.29", "coins.small:€1.09", "coins.large:€5.49", "bucks.small:€1.09", "board.turntable:€3.29", "removeads:€3.29" })
+		foreach (string product in new string[] { "character.veteran:€2.29", "coins.small:€1.09:consumable", "coins.large:€5.49:consumable", "bucks.small:€1.09:consumable", "board.turntable:€3.29", "removeads:€3.29" })
 		{
 			string[] parts = product.Split(':');
-			Store.Instance.AddProduct("com.example.runner." + parts[0], parts[1]);
+			Store.Instance.AddProduct("com.example.runner." + parts[0], parts[1], parts.Length > 2);
 		}
 
 		menu = new GameObject("Menu").AddComponent<GameMenu>();

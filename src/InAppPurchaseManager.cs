@@ -12,7 +12,7 @@ public class InAppPurchaseManager
 	private readonly List<InAppProduct> products = new List<InAppProduct>();
 
 	/// <summary>
-	/// Makes a product of each configured in-app product that the store sells.
+	/// Makes a product of each configured in-app product that the store sells, at the store's price.
 	/// </summary>
 	public InAppPurchaseManager(GameDirector director, Store store)
 	{
@@ -24,6 +24,7 @@ public class InAppPurchaseManager
 			{
 				if (id.EndsWith(info.PartialIdentifier))
 				{
+					info.FormattedPrice = store.GetPrice(id);
 					products.Add(new InAppProduct(id, store.GetPrice(id), info));
 				}
 			}

@@ -65,6 +65,7 @@ public class CharacterTests
 		Assert.Equal("Veteran", database.GetCharacterFromType(CharacterType.Veteran).Name);
 		Assert.False(database.GetCharacterFromType(CharacterType.Rookie).SkinModel.gameObject.activeSelf);
 		Assert.Equal("Outfits/veteran_dj", Definition("Veteran").SkinModel.body.material.mainTexture.name);
+		Assert.NotNull(Resources.Load<GameObject>("NoMorph/Skins/RookieNoMorph"));
 	}
 
 	[Fact]

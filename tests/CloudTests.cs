@@ -24,6 +24,7 @@ public class CloudTests : IDisposable
 	{
 		CloudInterface.LeagueSubmitScoreResponse submitted = new CloudInterface.LeagueSubmitScoreResponse();
 		Scene.RunUntilDone(cloud.LeagueSubmitScore("ann", 3, 1200, 7, submitted));
+		Assert.Equal(1, submitted.LeagueId);
 		Scene.RunUntilDone(cloud.LeagueSubmitScore("bob", 3, 1500, 8, submitted));
 		Assert.Equal(1500, submitted.Score.Score);
 		Assert.True(submitted.LeagueEndsInSeconds > 0);
@@ -33,6 +34,9 @@ public class CloudTests : IDisposable
 		Assert.Equal(3, league.Leaderboard);
 		Assert.Equal(new int[] { 1500, 1200 }, league.Scores.ConvertAll(s => s.Score));
 		Assert.Equal("ann", league.Users[1].CloudId);
+		Scene.RunUntilDone(cloud.LeagueGetScoresForSpecificLeague(3, submitted.PeriodId - 1, submitted.LeagueId, league));
+		Assert.Equal(submitted.PeriodId - 1, league.PeriodId);
+		Assert.Empty(league.Scores);
 
 		CloudInterface.LeagueGetPendingResultsResponse pending = new CloudInterface.LeagueGetPendingResultsResponse();
 		Scene.RunUntilDone(cloud.LeagueGetPendingResults("ann", pending));

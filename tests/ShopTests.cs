@@ -66,7 +66,7 @@ public class ShopTests
 	[Theory]
 	[InlineData(25000, 0, null, null, 20, "coinsPivot", "20K")]
 	[InlineData(0, 40, null, null, 50, "diamondsPivot", "20")]
-	[InlineData(0, 0, "removeads", null, 0, "iapPivot", "$2.99")]
+	[InlineData(0, 0, "removeads", null, 0, "iapPivot", "€3.29")]
 	[InlineData(0, 0, null, "star_token", 0, "tokenPivot", "0/5")]
 	[InlineData(0, 0, null, null, 0, null, null)]
 	public void PriceKindsShowInOrder(int coins, int bucks, string iap, string token, int sale, string pivot, string text)
@@ -123,6 +123,7 @@ public class ShopTests
 		BuyBoardItem board = OpenShop().boardItems[0];
 		Assert.True(board.notBought.activeSelf);
 		Assert.Equal("-25%", board.salePercentageOffLabel.text);
+		Assert.Equal("€3.29", board.salePriceLabel.text);
 		Store.Instance.PayPurchasesForTests();
 		board.Clicked(board.uiItem.gameObject);
 		Scene.RunFrames(3, 0.1f);
@@ -173,6 +174,8 @@ public class ShopTests
 		Results();
 		button.BuyButtonClicked();
 		Scene.RunFrames(3, 0.1f);
+		shop.RestorePurchaseClicked();
+		Scene.RunFrames(2, 0.1f);
 		Assert.Equal(40000, settings.Coins);
 		Assert.True(settings.PayingUser);
 		Assert.False(shop.removeAdsPivot.activeSelf);

@@ -126,12 +126,13 @@ public class GameService : IDisposable
 			return new JsonObject { ["periodId"] = PeriodId(now), ["results"] = results };
 		case "/game/v1/league/get":
 		case "/game/v1/league/get-for-score":
-			return League(leaderboard, now, true);
+			return League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, true);
 		case "/game/v1/league/get-for-specific-league":
-			return League(leaderboard, now, (int)request["periodId"] == PeriodId(now) && (int)request["leagueId"] == LeagueId(leaderboard));
+			return League(leaderboard, (int)request["leagueId"], (int)request["periodId"], now, true);
 		case "/game/v1/league/submit":
-			JsonObject league = League(leaderboard, now, false);
-			league["score"] = Submit("league", user, score);
+			JsonObject entry = Submit("league", user, score);
+			JsonObject league = League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, false);
+			league["score"] = entry;
 			return league;
 		case "/game/v1/special-event/get-info":
 			return new JsonObject { ["eventId"] = (int)(now - DateTime.UnixEpoch).TotalDays, ["draw"] = (long)(now.Date.AddDays(1) - DateTime.UnixEpoch).TotalSeconds, ["ends"] = (int)(now.Date.AddDays(1) - now).TotalSeconds };
@@ -211,13 +212,17 @@ public class GameService : IDisposable
 		return (int)((now - DateTime.UnixEpoch).TotalDays / 7);
 	}
 
-	private JsonObject League(int leaderboard, DateTime now, bool withScores)
+	/// <summary>
+	/// A league's period; only this week's scores are held, so another period or league has none.
+	/// </summary>
+	private JsonObject League(int leaderboard, int leagueId, int periodId, DateTime now, bool withScores)
 	{
-		JsonObject league = new JsonObject { ["leaderboard"] = leaderboard, ["leagueId"] = LeagueId(leaderboard), ["periodId"] = PeriodId(now) };
-		league["ends"] = (int)(DateTime.UnixEpoch.AddDays((PeriodId(now) + 1) * 7) - now).TotalSeconds;
+		JsonObject league = new JsonObject { ["leaderboard"] = leaderboard, ["leagueId"] = leagueId, ["periodId"] = periodId };
+		league["ends"] = (int)(DateTime.UnixEpoch.AddDays((periodId + 1) * 7) - now).TotalSeconds;
 		if (withScores)
 		{
-			List<JsonObject> list = Scores("league", leaderboard);
+			bool held = leagueId == LeagueId(leaderboard) && periodId == PeriodId(now);
+			List<JsonObject> list = held ? Scores("league", leaderboard) : new List<JsonObject>();
 			JsonArray players = new JsonArray();
 			foreach (JsonObject s in list)
 			{

@@ -1,6 +1,6 @@
 // Stand-in for the app store's billing service, which is not rebuilt. Its catalog is what the host
-// registers. Every purchase answers unpaid and nothing is restored; only a test's own call to
-// PayPurchasesForTests makes it pay.
+// registers, with the products that are used up when paid. Every purchase answers unpaid and
+// nothing is restored; only a test's own call to PayPurchasesForTests makes it pay.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,14 +8,19 @@ using System.Collections.Generic;
 public class Store
 {
 	private readonly Dictionary<string, string> prices = new Dictionary<string, string>();
+	private readonly List<string> consumables = new List<string>();
 	private readonly List<string> paid = new List<string>();
 	private bool pays;
 
 	public static Store Instance { get; set; }
 
-	public void AddProduct(string productId, string formattedPrice)
+	public void AddProduct(string productId, string formattedPrice, bool consumable)
 	{
 		prices[productId] = formattedPrice;
+		if (consumable)
+		{
+			consumables.Add(productId);
+		}
 	}
 
 	public IEnumerable<string> ProductIds
@@ -51,11 +56,11 @@ public class Store
 	}
 
 	/// <summary>
-	/// The products paid for in this run.
+	/// The products paid for in this run that stay bought.
 	/// </summary>
 	public IEnumerator Restore(Action<List<string>> onDone)
 	{
 		yield return null;
-		onDone(new List<string>(paid));
+		onDone(paid.FindAll(delegate(string id) { return !consumables.Contains(id); }));
 	}
 }
