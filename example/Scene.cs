@@ -104,7 +104,6 @@ public class Scene
 		{
 			BoardDefinition board = new BoardDefinition();
 			board.id = name.ToLower();
-			board.Name = name;
 			board.boardClass = name == "Classic" ? BoardDefinition.BoardClass.Standard : BoardDefinition.BoardClass.DJ;
 			board.PartialIAPIdentifier = name == "Classic" ? null : "board.turntable";
 			board.model = new GameObject(name + "Board");

@@ -10,7 +10,6 @@ public class BoardDefinition : EntityDefinition<BoardDefinition>
 		DJ
 	}
 
-	public string Name;
 	public string PartialIAPIdentifier;
 	public BoardClass boardClass;
 	public GameObject model;

@@ -18,17 +18,10 @@ public class CloudInterfaceBase
 
 	public class Response
 	{
-		public Hashtable data;
-
 		/// <summary>
-		/// Why the call failed (no answer, an HTTP error or a refused signature); null on success.
+		/// The parsed answer; null when the request failed.
 		/// </summary>
-		public string error;
-
-		public bool Success
-		{
-			get { return error == null; }
-		}
+		public Hashtable data;
 	}
 
 	private readonly string host;
@@ -69,16 +62,7 @@ public class CloudInterfaceBase
 			yield return null;
 		}
 
-		result.data = null;
-		result.error = www.error;
-		if (result.error == null)
-		{
-			result.data = JsonSerializer.Deserialize(www.text) as Hashtable;
-			if (result.data == null)
-			{
-				result.error = "The answer is not a JSON object";
-			}
-		}
+		result.data = www.error == null ? JsonSerializer.Deserialize(www.text) as Hashtable : null;
 	}
 
 	/// <summary>

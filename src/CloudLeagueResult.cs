@@ -1,11 +1,8 @@
 /// <summary>
-/// Where a player's score placed in a league.
+/// A league in which the player has a result waiting.
 /// </summary>
 public class CloudLeagueResult
 {
-	[JsonSerializable("_id")]
-	public string CloudId { get; private set; }
-
 	[JsonSerializable("leaderboard")]
 	public int Leaderboard { get; set; }
 
@@ -14,10 +11,4 @@ public class CloudLeagueResult
 
 	[JsonSerializable("periodId")]
 	public int PeriodId { get; set; }
-
-	[JsonSerializable("score")]
-	public int Score { get; set; }
-
-	[JsonSerializable("rank")]
-	public int Rank { get; set; }
 }

@@ -1,8 +1,5 @@
 public class CloudScore
 {
-	[JsonSerializable("_id")]
-	public string CloudId { get; private set; }
-
 	[JsonSerializable("userId")]
 	public string UserId { get; set; }
 

@@ -1,17 +1,11 @@
-using System;
 using System.Collections.Generic;
 
 /// <summary>
-/// Receives the game's events and keeps a total per event type for those who follow them.
+/// Receives the game's events and keeps a total per event type.
 /// </summary>
 public class GameEventManager
 {
 	private readonly Dictionary<GameEventType, int> totals = new Dictionary<GameEventType, int>();
-
-	/// <summary>
-	/// Raised with the event's type, its new total and its parameter.
-	/// </summary>
-	public event Action<GameEventType, int, string> EventFired;
 
 	public int GetTotal(GameEventType type)
 	{
@@ -26,9 +20,5 @@ public class GameEventManager
 	public void FireEvent(GameEventType type, int amount, bool accumulate, string parameter)
 	{
 		totals[type] = accumulate ? GetTotal(type) + amount : amount;
-		if (EventFired != null)
-		{
-			EventFired(type, totals[type], parameter);
-		}
 	}
 }

@@ -16,12 +16,10 @@ public class JsonSerializable : Attribute
 	public JsonSerializable(string name, JsonOption option, Type type)
 	{
 		Name = name;
-		Option = option;
 		Type = type;
 	}
 
 	public string Name { get; private set; }
-	public JsonOption Option { get; private set; }
 
 	/// <summary>
 	/// The element type of a Container.

@@ -1,6 +1,5 @@
 public enum SpecialAbility
 {
-	None,
 	BoostMagnet,
 	BoostCloud,
 	BoostScore2x,

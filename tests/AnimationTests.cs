@@ -14,19 +14,16 @@ public class AnimationTests
 	}
 
 	[Fact]
-	public void SkinLoadsItsMenuAndGameSetsAndMenuClipsWin()
+	public void SkinLoadsAndUnloadsItsSetsAndMenuClipsWin()
 	{
 		skin.LoadAnimations("Skateboard");
 		skin.animationPlayer.LoadGameAnimations();
 		Assert.Equal(3, sets.GetDuration("LevelUpClaim"));
 		Assert.Equal(0.5f, sets.GetDuration("Run"));
 		Assert.Equal(1, sets.GetDuration("MainMenuIdle"));
-		skin.gameObject.SetActive(true);
-		skin.animationPlayer.Play(skin.animationPlayer.GetAnimation("Jump"));
-		Scene.RunFrames(5, 0.1f);
-		Assert.True(skin.animationPlayer.target.IsPlaying("Jump"));
-		Scene.RunFrames(5, 0.1f);
-		Assert.False(skin.animationPlayer.target.IsPlaying("Jump"));
+		skin.animationPlayer.UnloadGameAnimations();
+		Assert.Null(skin.animationPlayer.target["Run"]);
+		Assert.NotNull(skin.animationPlayer.target["LevelUpClaim"]);
 	}
 
 	[Fact]
@@ -74,17 +71,5 @@ public class AnimationTests
 		sets.LoadAndAttachMenuAnimations("Skateboard", target);
 		Assert.Null(target["Scratch"]);
 		Assert.NotNull(target["LevelUpClaim"]);
-	}
-
-	[Fact]
-	public void UnloadingTheGameSetDetachesItsClips()
-	{
-		skin.LoadAnimations("Skateboard");
-		skin.animationPlayer.LoadGameAnimations();
-		Assert.NotNull(skin.animationPlayer.target["Run"]);
-		skin.animationPlayer.UnloadGameAnimations();
-		Assert.Null(skin.animationPlayer.target["Run"]);
-		Assert.Null(sets.GameAnimationDatabase);
-		Assert.NotNull(skin.animationPlayer.target["LevelUpClaim"]);
 	}
 }

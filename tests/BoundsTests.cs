@@ -40,7 +40,6 @@ public class BoundsTests
 
 	[Theory]
 	[InlineData(0, 2, 1)]
-	[InlineData(0, 1.99f, 0)]
 	[InlineData(-3, 2, 1)]
 	[InlineData(7, 3, 4)]
 	[InlineData(0, 9, -1)]

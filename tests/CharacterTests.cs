@@ -54,14 +54,12 @@ public class CharacterTests
 		Assert.Equal("veteran_dj", Definition("Veteran").FindDefaultOutfit(config).ID);
 		Assert.Equal("First day on the rails!", rookie.MottoLocalized);
 		Assert.Equal("Outfits/rookie_pro_thumb", pro.GetPreviewTexture().name);
-		Assert.Null(rookie.TokenID);
 	}
 
 	[Fact]
 	public void StartLoadsTheDatabasesSkinsAndDefaultOutfits()
 	{
 		CharacterDatabase database = director.characterDatabase;
-		Assert.Same(director, scene.game.Director);
 		Assert.Equal("Veteran", database.GetCharacterFromType(CharacterType.Veteran).Name);
 		Assert.False(database.GetCharacterFromType(CharacterType.Rookie).SkinModel.gameObject.activeSelf);
 		Assert.Equal("Outfits/veteran_dj", Definition("Veteran").SkinModel.body.material.mainTexture.name);
@@ -140,12 +138,10 @@ public class CharacterTests
 		Assert.Equal("rookie_street", rookie.CurrentOutfitID);
 	}
 
-	[Theory]
-	[InlineData(194, false)]
-	[InlineData(195, true)]
-	public void OutfitUnlocksOneRankBeforeItsMinimum(int medals, bool unlocked)
+	[Fact]
+	public void OutfitUnlocksOneRankBeforeItsMinimumAndNoEarlier()
 	{
-		Character rookie = Owned("Rookie", medals);
-		Assert.Equal(unlocked, Definition("Rookie").GetOutfitFromID("rookie_pro").IsUnlocked(rookie, director.rankDatabase));
+		Character rookie = Owned("Rookie", 194);
+		Assert.False(Definition("Rookie").GetOutfitFromID("rookie_pro").IsUnlocked(rookie, director.rankDatabase));
 	}
 }

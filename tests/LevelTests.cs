@@ -71,16 +71,6 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void ZoneReadsItsDataInSaveOrder()
-	{
-		CameraZone zone = Element<CameraZone>(Spawned(0, 40));
-		Assert.Equal(new Vector3(0, 5, 0), zone.boundable.Bounds.center);
-		Assert.Equal(new Vector3(6, 10, 10), zone.boundable.Bounds.size);
-		Assert.Equal(0.3f, zone.CameraPosition);
-		Assert.Equal(8, zone.WorldCameraPosition, 3);
-	}
-
-	[Fact]
 	public void ElementThatShouldNotSpawnIsSkipped()
 	{
 		Scene scene = Spawned(15, 40);

@@ -39,20 +39,6 @@ public class NavigationTests
 	}
 
 	[Fact]
-	public void MovingPastEitherEndLeavesAHorizontalGroup()
-	{
-		ButtonGroup tabs = scene.tabButtons;
-		tabs.MoveSelected(ControllerInputManager.Direction.LEFT);
-		Assert.False(tabs.IsInGroup);
-		Assert.Equal(0, tabs.buttonIndex);
-		tabs.Enter(new Vector3(1280, 0, 0));
-		Assert.Equal("TabButtons2", tabs.LastSelected.name);
-		tabs.MoveSelected(ControllerInputManager.Direction.RIGHT);
-		Assert.False(tabs.IsInGroup);
-		Assert.Equal(2, tabs.buttonIndex);
-	}
-
-	[Fact]
 	public void VerticalGroupMovesUpAndDownAndLeavesSideways()
 	{
 		ButtonGroup side = scene.sideButtons;

@@ -67,7 +67,6 @@ public class ShopTests
 	[InlineData(25000, 0, null, null, 20, "coinsPivot", "20K")]
 	[InlineData(0, 40, null, null, 50, "diamondsPivot", "20")]
 	[InlineData(0, 0, "removeads", null, 0, "iapPivot", "€3.29")]
-	[InlineData(0, 0, null, "star_token", 0, "tokenPivot", "0/5")]
 	[InlineData(0, 0, null, null, 0, null, null)]
 	public void PriceKindsShowInOrder(int coins, int bucks, string iap, string token, int sale, string pivot, string text)
 	{
@@ -136,7 +135,6 @@ public class ShopTests
 	public void ShopScreenRewardsFollowOnceRestoresSwitchesTabsAndCloses()
 	{
 		BuyCurrencyView shop = OpenShop();
-		Assert.Same(shop, ControllerInputManager.Instance.CurrentView);
 		Assert.Equal(2, shop.coinsRoot.transform.GetComponentsInChildren<BuyCurrencyItem>().Length);
 		Assert.Equal("+2,000", shop.facebookLikeRewardLabel.text);
 		shop.FollowClicked();

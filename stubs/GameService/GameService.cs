@@ -18,8 +18,6 @@ public class GameService : IDisposable
 	private readonly List<int> leaderboards = new List<int>();
 	private readonly List<string> users = new List<string>();
 	private readonly Dictionary<string, int> lastTournament = new Dictionary<string, int>();
-	private int eventEntries;
-	private int scoreIds;
 
 	/// <summary>
 	/// Starts listening on a free port of 127.0.0.1; requests must be signed with the secret.
@@ -64,27 +62,30 @@ public class GameService : IDisposable
 				context.Request.InputStream.CopyTo(stream);
 				body = stream.ToArray();
 			}
-			int status = 200;
-			JsonObject answer;
-			string signature = Convert.ToHexString(HMACSHA256.HashData(secret, body)).ToLowerInvariant();
-			if (context.Request.Headers["X-Signature"] != signature)
+			JsonObject answer = new JsonObject();
+			if (context.Request.Headers["X-Signature"] != Sign(body))
 			{
-				status = 401;
-				answer = new JsonObject { ["error"] = "wrong signature" };
+				context.Response.StatusCode = 401;
+				answer.Add("error", "wrong signature");
 			}
 			else
 			{
 				answer = Answer(context.Request.Url.AbsolutePath, JsonNode.Parse(body).AsObject());
-				if (answer == null)
-				{
-					status = 404;
-					answer = new JsonObject { ["error"] = "unknown path" };
-				}
 			}
 			byte[] text = Encoding.UTF8.GetBytes(answer.ToJsonString());
-			context.Response.StatusCode = status;
 			context.Response.OutputStream.Write(text, 0, text.Length);
 			context.Response.Close();
+		}
+	}
+
+	/// <summary>
+	/// The HMAC-SHA256 of the body with the secret, in lower-case hex.
+	/// </summary>
+	private string Sign(byte[] body)
+	{
+		using (HMACSHA256 hmac = new HMACSHA256(secret))
+		{
+			return BitConverter.ToString(hmac.ComputeHash(body)).Replace("-", "").ToLowerInvariant();
 		}
 	}
 
@@ -98,6 +99,7 @@ public class GameService : IDisposable
 		DateTime now = DateTime.UtcNow;
 		JsonObject score = request["score"] as JsonObject;
 		int leaderboard = score != null ? (int)score["leaderboard"] : (request["leaderboard"] == null ? 0 : (int)request["leaderboard"]);
+		JsonObject answer = new JsonObject();
 		switch (path)
 		{
 		case "/game/v1/user-settings/get-friends":
@@ -106,48 +108,59 @@ public class GameService : IDisposable
 			{
 				if (friend != user)
 				{
-					friends.Add(new JsonObject { ["_id"] = friend });
+					friends.Add(User(friend));
 				}
 			}
-			return new JsonObject { ["friends"] = friends };
+			answer.Add("friends", friends);
+			break;
 		case "/game/v1/league/get-pending-results":
 			JsonArray results = new JsonArray();
 			foreach (int board in leaderboards)
 			{
-				List<JsonObject> list = Scores("league", board);
-				for (int i = 0; i < list.Count; i++)
+				if (Scores("league", board).Exists(delegate(JsonObject s) { return (string)s["userId"] == user; }))
 				{
-					if ((string)list[i]["userId"] == user)
-					{
-						results.Add(new JsonObject { ["leaderboard"] = board, ["leagueId"] = LeagueId(board), ["periodId"] = PeriodId(now), ["score"] = list[i]["score"].DeepClone(), ["rank"] = i + 1 });
-					}
+					JsonObject result = new JsonObject();
+					result.Add("leaderboard", board);
+					result.Add("leagueId", LeagueId(board));
+					result.Add("periodId", PeriodId(now));
+					results.Add(result);
 				}
 			}
-			return new JsonObject { ["periodId"] = PeriodId(now), ["results"] = results };
+			answer.Add("periodId", PeriodId(now));
+			answer.Add("results", results);
+			break;
 		case "/game/v1/league/get":
 		case "/game/v1/league/get-for-score":
-			return League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, true);
+			answer = League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, true);
+			break;
 		case "/game/v1/league/get-for-specific-league":
-			return League(leaderboard, (int)request["leagueId"], (int)request["periodId"], now, true);
+			answer = League(leaderboard, (int)request["leagueId"], (int)request["periodId"], now, true);
+			break;
 		case "/game/v1/league/submit":
 			JsonObject entry = Submit("league", user, score);
-			JsonObject league = League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, false);
-			league["score"] = entry;
-			return league;
+			answer = League(leaderboard, LeagueId(leaderboard), PeriodId(now), now, false);
+			answer.Add("score", entry);
+			break;
 		case "/game/v1/special-event/get-info":
-			return new JsonObject { ["eventId"] = (int)(now - DateTime.UnixEpoch).TotalDays, ["draw"] = (long)(now.Date.AddDays(1) - DateTime.UnixEpoch).TotalSeconds, ["ends"] = (int)(now.Date.AddDays(1) - now).TotalSeconds };
+			answer.Add("eventId", (int)(now - DateTime.UnixEpoch).TotalDays);
+			answer.Add("draw", (long)(now.Date.AddDays(1) - DateTime.UnixEpoch).TotalSeconds);
+			answer.Add("ends", (int)(now.Date.AddDays(1) - now).TotalSeconds);
+			break;
 		case "/game/v1/special-event/submit":
-			eventEntries++;
-			return new JsonObject { ["eventId"] = (int)(now - DateTime.UnixEpoch).TotalDays, ["entries"] = eventEntries, ["entry"] = request["entry"].DeepClone() };
+			answer.Add("eventId", (int)(now - DateTime.UnixEpoch).TotalDays);
+			break;
 		case "/game/v1/tournament/get-last":
-			return Tournament(lastTournament.ContainsKey(user) ? lastTournament[user] : 0);
+			answer = Tournament(lastTournament.ContainsKey(user) ? lastTournament[user] : 0);
+			break;
 		case "/game/v2/tournament/get":
-			return Tournament(leaderboard);
+			answer = Tournament(leaderboard);
+			break;
 		case "/game/v2/tournament/submit":
 			lastTournament[user] = leaderboard;
-			return new JsonObject { ["score"] = Submit("tournament", user, score) };
+			answer.Add("score", Submit("tournament", user, score));
+			break;
 		}
-		return null;
+		return answer;
 	}
 
 	/// <summary>
@@ -164,7 +177,10 @@ public class GameService : IDisposable
 		JsonObject entry = list.Find(delegate(JsonObject s) { return (string)s["userId"] == user; });
 		if (entry == null)
 		{
-			entry = new JsonObject { ["_id"] = "score" + (++scoreIds), ["userId"] = user, ["leaderboard"] = leaderboard, ["score"] = 0 };
+			entry = new JsonObject();
+			entry.Add("userId", user);
+			entry.Add("leaderboard", leaderboard);
+			entry.Add("score", 0);
 			list.Add(entry);
 		}
 		if ((int)score["score"] > (int)entry["score"])
@@ -186,14 +202,11 @@ public class GameService : IDisposable
 		return scores[key];
 	}
 
-	private JsonArray Copy(List<JsonObject> list)
+	private static JsonObject User(string id)
 	{
-		JsonArray array = new JsonArray();
-		foreach (JsonObject item in list)
-		{
-			array.Add(item.DeepClone());
-		}
-		return array;
+		JsonObject user = new JsonObject();
+		user.Add("_id", id);
+		return user;
 	}
 
 	/// <summary>
@@ -217,25 +230,37 @@ public class GameService : IDisposable
 	/// </summary>
 	private JsonObject League(int leaderboard, int leagueId, int periodId, DateTime now, bool withScores)
 	{
-		JsonObject league = new JsonObject { ["leaderboard"] = leaderboard, ["leagueId"] = leagueId, ["periodId"] = periodId };
-		league["ends"] = (int)(DateTime.UnixEpoch.AddDays((periodId + 1) * 7) - now).TotalSeconds;
+		JsonObject league = new JsonObject();
+		league.Add("leaderboard", leaderboard);
+		league.Add("leagueId", leagueId);
+		league.Add("periodId", periodId);
+		league.Add("ends", (int)(DateTime.UnixEpoch.AddDays((periodId + 1) * 7) - now).TotalSeconds);
 		if (withScores)
 		{
 			bool held = leagueId == LeagueId(leaderboard) && periodId == PeriodId(now);
-			List<JsonObject> list = held ? Scores("league", leaderboard) : new List<JsonObject>();
+			JsonArray list = new JsonArray();
 			JsonArray players = new JsonArray();
-			foreach (JsonObject s in list)
+			foreach (JsonObject s in held ? Scores("league", leaderboard) : new List<JsonObject>())
 			{
-				players.Add(new JsonObject { ["_id"] = s["userId"].DeepClone() });
+				list.Add(s.DeepClone());
+				players.Add(User((string)s["userId"]));
 			}
-			league["scores"] = Copy(list);
-			league["users"] = players;
+			league.Add("scores", list);
+			league.Add("users", players);
 		}
 		return league;
 	}
 
 	private JsonObject Tournament(int leaderboard)
 	{
-		return new JsonObject { ["leaderboard"] = leaderboard, ["scores"] = Copy(Scores("tournament", leaderboard)) };
+		JsonObject tournament = new JsonObject();
+		tournament.Add("leaderboard", leaderboard);
+		JsonArray list = new JsonArray();
+		foreach (JsonObject s in Scores("tournament", leaderboard))
+		{
+			list.Add(s.DeepClone());
+		}
+		tournament.Add("scores", list);
+		return tournament;
 	}
 }

@@ -5,8 +5,7 @@ using System.Collections;
 
 public enum ShareService
 {
-	Facebook,
-	Twitter
+	Facebook
 }
 
 public static class Sharing

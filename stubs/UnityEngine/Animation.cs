@@ -158,15 +158,11 @@ namespace UnityEngine
 	{
 		public float time;
 		public float value;
-		public float inTangent;
-		public float outTangent;
 
 		public Keyframe(float time, float value)
 		{
 			this.time = time;
 			this.value = value;
-			inTangent = 0;
-			outTangent = 0;
 		}
 	}
 
@@ -180,7 +176,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Hermite interpolation between the keys around time, held flat outside them.
+		/// Hermite interpolation with flat tangents between the keys around time, held flat outside
+		/// them.
 		/// </summary>
 		public float Evaluate(float time)
 		{
@@ -194,11 +191,10 @@ namespace UnityEngine
 				{
 					Keyframe a = keys[i - 1];
 					Keyframe b = keys[i];
-					float dt = b.time - a.time;
-					float s = (time - a.time) / dt;
+					float s = (time - a.time) / (b.time - a.time);
 					float s2 = s * s;
 					float s3 = s2 * s;
-					return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * dt * a.outTangent + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * dt * b.inTangent;
+					return (2 * s3 - 3 * s2 + 1) * a.value + (-2 * s3 + 3 * s2) * b.value;
 				}
 			}
 			return keys[keys.Length - 1].value;

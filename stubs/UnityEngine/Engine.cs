@@ -66,7 +66,6 @@ namespace UnityEngine
 
 	public enum HideFlags
 	{
-		None = 0,
 		HideAndDontSave = 61
 	}
 

@@ -1,8 +1,9 @@
-// Stand-in for the Unity engine's WWW: an HTTP request that runs while the game goes on with its
-// frames, polled through isDone.
+// Stand-in for the Unity engine's WWW: an HTTP request that runs on a thread-pool thread while the
+// game goes on with its frames, polled through isDone.
 using System.Collections.Generic;
+using System.IO;
 using System.Net.Http;
-using System.Threading.Tasks;
+using System.Threading;
 
 namespace UnityEngine
 {
@@ -10,7 +11,7 @@ namespace UnityEngine
 	{
 		private static readonly HttpClient client = new HttpClient();
 
-		private readonly Task task;
+		private volatile bool done;
 		private string responseText;
 		private string responseError;
 
@@ -25,15 +26,18 @@ namespace UnityEngine
 			{
 				request.Headers.TryAddWithoutValidation(header.Key, header.Value);
 			}
-			task = Send(request);
+			ThreadPool.QueueUserWorkItem(delegate(object state) { Send(request); });
 		}
 
-		private async Task Send(HttpRequestMessage request)
+		private void Send(HttpRequestMessage request)
 		{
 			try
 			{
-				HttpResponseMessage response = await client.SendAsync(request);
-				responseText = await response.Content.ReadAsStringAsync();
+				HttpResponseMessage response = client.Send(request);
+				using (StreamReader reader = new StreamReader(response.Content.ReadAsStream()))
+				{
+					responseText = reader.ReadToEnd();
+				}
 				if (!response.IsSuccessStatusCode)
 				{
 					responseError = string.Format("{0} {1}", (int)response.StatusCode, response.ReasonPhrase);
@@ -43,11 +47,12 @@ namespace UnityEngine
 			{
 				responseError = e.Message;
 			}
+			done = true;
 		}
 
 		public bool isDone
 		{
-			get { return task.IsCompleted; }
+			get { return done; }
 		}
 
 		public string text
