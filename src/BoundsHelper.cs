@@ -163,8 +163,8 @@ public static class BoundsHelper
 		Vector3 center = Vector3.zero;
 		int amount = 0;
 		AddCenter(go.transform, ref center, ref amount);
-		// With no renderers amount is 0, and 0 divided by 0 gives NaN coordinates.
-		center /= (float)amount;
+		// With no renderers the box sits at the object's position with zero size.
+		center = (amount > 0) ? center / (float)amount : go.transform.position;
 
 		Bounds bounds = new Bounds(center, Vector3.zero);
 		AddBounds(go.transform, ref bounds);

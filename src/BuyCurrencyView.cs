@@ -215,8 +215,8 @@ public class BuyCurrencyView : View, IGameView
             }
         }
 
-        // Subscribed on every enter; no unsubscribe is shown, so repeated enters add the handler
-        // again.
+        // Removed first so that repeated enters keep one handler; OnDestroy removes it for good.
+        ShopItem.ShopItemTypePurchased -= HandleShopItemPurchased;
         ShopItem.ShopItemTypePurchased += HandleShopItemPurchased;
 
         Configuration config = gameMenu.Game.Director.ConfigurationManager.Config;
@@ -240,6 +240,11 @@ public class BuyCurrencyView : View, IGameView
             // Controller input is pointed at this view only once the fade-in has finished.
             ControllerInputManager.Instance.NewViewEvent(this);
         }
+    }
+
+    void OnDestroy()
+    {
+        ShopItem.ShopItemTypePurchased -= HandleShopItemPurchased;
     }
 
     private IEnumerator Purchase(BuyCurrencyItem item)

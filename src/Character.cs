@@ -254,7 +254,7 @@ public class Character : Entity<Character, CharacterDefinition> {
 
     public bool HasRankReachedCap()
     {
-        return Rank >= MaxRankOverall;
+        return Rank >= MaxRankOverall - 1;
     }
 
     public bool IsCharacterRankMaxedOut(int rank)

@@ -82,8 +82,8 @@ public class CharacterDatabase : EntityDatabase<CharacterDefinition>
 	{
 		float baseValue = GetPowerupValueInternal(powerup, game);
 		// Extra value applies only while the matching boost ability is active; without a
-		// configuration it is 0.
-		float additionalValue = (configurationManager != null) ? (configurationManager.Config.PowerupDurations.GetAdditionalPowerupValue(powerup)) : 0f;
+		// configuration or its powerup durations it is 0.
+		float additionalValue = (configurationManager != null && configurationManager.Config.PowerupDurations != null) ? (configurationManager.Config.PowerupDurations.GetAdditionalPowerupValue(powerup)) : 0f;
 		switch(powerup)
 		{
 		case PowerupType.Magnet: baseValue += game.IsSpecialAbilityActive(SpecialAbility.BoostMagnet) ? additionalValue : 0; return baseValue;

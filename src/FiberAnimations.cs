@@ -36,7 +36,7 @@ public static class FiberAnimations
 		// this is called.
 		IEnumerator[] enums = {
 			FiberAnimations.MoveTransform(camera.transform, p0, p1, movementCurve, duration),
-			FiberAnimations.RotateTransform(camera.transform, r0, r1, rotationCurve, duration),
+			FiberAnimations.RotateGlobalTransform(camera.transform, r0, r1, rotationCurve, duration),
 			FiberAnimations.FieldOfView(camera, f0, f1, duration, fieldOfViewCurve)
 		};
 		yield return FiberHelper.Compound(enums);
@@ -195,7 +195,7 @@ public static class FiberAnimations
 		Color destEffectColor = new Color(label.effectColor.r, label.effectColor.g, label.effectColor.b, destAlpha);
 		Color sourceStrokeColor = new Color(label.color.r, label.color.g, label.color.b, sourceAlpha);
 		Color destStrokeColor = new Color(label.color.r, label.color.g, label.color.b, destAlpha);
-		Color sourceGradientColor = new Color(label.gradientBottom.r, label.color.g, label.gradientBottom.b, sourceAlpha);
+		Color sourceGradientColor = new Color(label.gradientBottom.r, label.gradientBottom.g, label.gradientBottom.b, sourceAlpha);
 		Color destGradientColor = new Color(label.gradientBottom.r, label.gradientBottom.g, label.gradientBottom.b, destAlpha);
 		// The four color fibers run together and share the same curve and duration.
 		IEnumerator[] enums =

@@ -77,6 +77,8 @@ public class CharacterTests
 		characters.Current = Owned("Rookie", 0);
 		Assert.Equal(19, database.GetPowerupValue(PowerupType.Magnet, scene.game));
 		Assert.Equal(4, database.GetPowerupValue(PowerupType.Rocket, scene.game));
+		director.ConfigurationManager.Config.PowerupDurations = null;
+		Assert.Equal(10, database.GetPowerupValue(PowerupType.Magnet, scene.game));
 	}
 
 	[Fact]
@@ -120,6 +122,10 @@ public class CharacterTests
 		rookie.UpgradeMaxRank(ranks);
 		rookie.UpgradeMaxRank(ranks);
 		Assert.Equal(75, rookie.MaxRank);
+		rookie.Medals = 100000;
+		rookie.Rank = -1;
+		Assert.Equal(74, rookie.GetRank(ranks));
+		Assert.True(rookie.HasRankReachedCap());
 	}
 
 	[Fact]

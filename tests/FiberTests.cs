@@ -18,6 +18,15 @@ public class FiberTests
 		Scene.RunFrames(4, 0.1f);
 		Assert.Equal(4, scene.box.position.z);
 		Assert.Equal(0, scene.label.effectColor.a);
+
+		Transform rig = new GameObject("Rig").transform;
+		rig.rotation = Quaternion.Euler(new Vector3(0, 90, 0));
+		scene.camera.transform.parent = rig;
+		Quaternion dest = Quaternion.Euler(new Vector3(0, 30, 0));
+		FiberCtrl.Pool.Run(FiberAnimations.AnimateCamera(scene.camera, Vector3.zero, Vector3.one, Quaternion.identity, dest, 60, 60, 0.2f, null, null, null));
+		Scene.RunFrames(4, 0.1f);
+		Vector3 forward = new Vector3(0, 0, 1);
+		Assert.Equal((dest * forward).x, (scene.camera.transform.rotation * forward).x, 3);
 	}
 
 	private static IEnumerator Record(List<string> log, string name, int frames)

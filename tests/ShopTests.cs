@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,6 +38,17 @@ public class ShopTests
 		List<bool> results = new List<bool>();
 		button.OnPurchase(delegate(bool success) { results.Add(success); });
 		return results;
+	}
+
+	private static int PurchaseHandlersOf(BuyCurrencyView shop)
+	{
+		System.Delegate handlers = (System.Delegate)typeof(ShopItem).GetField("ShopItemTypePurchased", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		int count = 0;
+		foreach (System.Delegate handler in handlers == null ? new System.Delegate[0] : handlers.GetInvocationList())
+		{
+			count += handler.Target == shop ? 1 : 0;
+		}
+		return count;
 	}
 
 	[Fact]
@@ -151,6 +163,10 @@ public class ShopTests
 		shop.CloseButtonClicked();
 		Scene.RunFrames(8, 0.1f);
 		Assert.False(shop.gameObject.activeSelf);
+		scene.game.GameMenu.OverlayViews.PushView<BuyCurrencyView>();
+		Assert.Equal(1, PurchaseHandlersOf(shop));
+		Object.Destroy(shop.gameObject);
+		Assert.Equal(0, PurchaseHandlersOf(shop));
 	}
 
 	[Fact]

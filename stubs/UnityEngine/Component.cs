@@ -73,6 +73,10 @@ namespace UnityEngine
 
 		internal override void OnDestroyed()
 		{
+			if (awoken)
+			{
+				Call("OnDestroy", null);
+			}
 			gameObjectLink.components.Remove(this);
 			base.OnDestroyed();
 		}
