@@ -24,8 +24,9 @@ public class InAppPurchaseManager
 			{
 				if (id.EndsWith(info.PartialIdentifier))
 				{
-					info.FormattedPrice = store.GetPrice(id);
-					products.Add(new InAppProduct(id, store.GetPrice(id), info));
+					string price = store.GetPrice(id);
+					info.FormattedPrice = price;
+					products.Add(new InAppProduct(id, price, info));
 				}
 			}
 		}
