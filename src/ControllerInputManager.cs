@@ -76,10 +76,14 @@ public class ControllerInputManager : MonoBehaviour
 		float best = float.MaxValue;
 		foreach (AbstractGroup group in groups)
 		{
+			if (group == currentGroup)
+			{
+				continue;
+			}
 			foreach (Transform button in group.activeSelectables)
 			{
 				float distance = group.ScreenDistance(button, screenPoint);
-				if (group != currentGroup && distance < best)
+				if (distance < best)
 				{
 					best = distance;
 					nearest = group;
