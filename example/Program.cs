@@ -6,8 +6,8 @@ using Fibers;
 using UnityEngine;
 
 /// <summary>
-/// Plays Unity's part: builds the scene, starts the game, runs each job once and prints what the
-/// game shows.
+/// Plays Unity's part: builds the scene, starts the game, runs each of its parts once and prints
+/// what the game shows.
 /// </summary>
 public static class Program
 {
@@ -30,22 +30,22 @@ public static class Program
 		Boundable element = scene.element;
 		element.MaxX = 2.5f;
 		element.DrawGizmosSelected();
-		Print("J1 bounds {0}, world max {1}; gizmo {2}", element.Bounds, element.WorldMax, Gizmos.drawn[0]);
+		Print("Element bounds {0}, world max {1}; gizmo {2}", element.Bounds, element.WorldMax, Gizmos.drawn[0]);
 		scene.elementSwitch.SelectedSwitch = 1;
 		MemoryStream data = new MemoryStream();
 		scene.elementSwitch.Save(new SerializerHelper(data));
 		data.Position = 0;
 		scene.elementSwitch.Load(new SerializerHelper(data));
-		Print("J2 width {0}: LargeBack shown {1}; set {2} loaded", element.Bounds.size.x, scene.elementSwitch.pivots[1].switches[1].gameObject.activeSelf, scene.elementSwitch.SelectedSwitch);
+		Print("Switch at width {0}: LargeBack shown {1}; set {2} loaded", element.Bounds.size.x, scene.elementSwitch.pivots[1].switches[1].gameObject.activeSelf, scene.elementSwitch.SelectedSwitch);
 		Gizmos.drawn.Clear();
 		Bounds complete = BoundsHelper.GetCompleteBounds(scene.props);
 		BoundsHelper.DrawBounds(complete, Color.white, 0);
-		Print("J3 props {0}; average-centred {1}, {2} lines", BoundsHelper.GetBoundsFromGameObject(true, scene.props), complete, Gizmos.drawn.Count);
+		Print("Props {0}; average-centred {1}, {2} lines", BoundsHelper.GetBoundsFromGameObject(true, scene.props), complete, Gizmos.drawn.Count);
 
 		scene.camera.transform.position = new Vector3(0, 121, -20);
 		FiberCtrl.Pool.Run(scene.gradient.Animate(1, scene.sunsetGradient));
 		Scene.RunFrames(12, 0.1f);
-		Print("J7 sky at {0}; horizon {1}, {2}", scene.camera.transform.Find("Quad").position, scene.gradient.horizonOffset, scene.gradient.horizonDistance);
+		Print("Sky at {0}; horizon {1}, {2}", scene.camera.transform.Find("Quad").position, scene.gradient.horizonOffset, scene.gradient.horizonDistance);
 
 		bool fired = false;
 		FiberCtrl.Pool.Run(FiberHelper.Compound(FiberAnimations.FadeUILabel(scene.label, 1, 0, null, 0.5f),
@@ -55,7 +55,7 @@ public static class Program
 			FiberAnimations.FieldOfView(scene.camera, 60, 40, 0.5f, null), FiberAnimations.PlayAnimationRealTime(scene.boxAnimation, 1),
 			FiberAnimations.TimedEvent(0.25f, delegate() { fired = true; })));
 		Scene.RunFrames(13, 0.1f);
-		Print("J8 box at {0}; label {1}, sprite {2}, quad {3}, view {4}, event {5}", scene.box.position, scene.label.color, scene.sprite.color, scene.quad.color,
+		Print("Animations: box at {0}; label {1}, sprite {2}, quad {3}, view {4}, event {5}", scene.box.position, scene.label.color, scene.sprite.color, scene.quad.color,
 			scene.camera.fieldOfView, fired);
 
 		scene.module.Spawn(new Vector2(0, 40));
@@ -65,11 +65,11 @@ public static class Program
 		{
 			spawned.gameObject.SendMessage("OnDrawGizmos");
 		}
-		Print("J4 J5 {0} spawned; pivot at {1}, scale {2}; {3} gizmos", scene.module.Elements.Count, pivot.position, pivot.localScale, Gizmos.drawn.Count);
+		Print("Level: {0} spawned; pivot at {1}, scale {2}; {3} gizmos", scene.module.Elements.Count, pivot.position, pivot.localScale, Gizmos.drawn.Count);
 		scene.module.GameEntered(scene.game, 0);
 		scene.module.Elements[1].gameObject.SendMessage("OnTriggerEnter", scene.player);
 		Scene.RunFrames(25, 0.1f);
-		Print("J6 camera y in the zone: {0:0.##}", scene.gameCamera.transform.position.y);
+		Print("Camera y in the zone: {0:0.##}", scene.gameCamera.transform.position.y);
 	}
 
 	private static void ShowGameService()
@@ -82,7 +82,7 @@ public static class Program
 			Scene.RunUntilDone(cloud.LeagueSubmitScore("bob", 3, 1500, 8, new CloudInterface.LeagueSubmitScoreResponse()));
 			CloudInterface.LeagueGetScoresResponse league = new CloudInterface.LeagueGetScoresResponse();
 			Scene.RunUntilDone(cloud.LeagueGetScores("ann", 3, league));
-			Print("J21 league {0}: best {1} by {2}", league.LeagueId, league.Scores[0].Score, league.Users[0].CloudId);
+			Print("League {0}: best {1} by {2}", league.LeagueId, league.Scores[0].Score, league.Users[0].CloudId);
 			Scene.RunUntilDone(cloud.TournamentSubmitScore("ann", 9, 800, 3, new CloudInterface.TournamentSubmitScoreResponse()));
 			CloudInterface.TournamentGetScoresResponse tournament = new CloudInterface.TournamentGetScoresResponse();
 			Scene.RunUntilDone(cloud.TournamentGetLastScores("ann", tournament));
@@ -91,7 +91,7 @@ public static class Program
 			Scene.RunUntilDone(cloud.SpecialEventSubmit("ann", 11, new Hashtable(), "fb-ann", new List<string> { "tw-ann" }, new CloudInterfaceBase.Response()));
 			CloudInterface.FriendsAndUserSettingsResponse friends = new CloudInterface.FriendsAndUserSettingsResponse();
 			Scene.RunUntilDone(cloud.GetFriendsAndUserSettings("ann", friends));
-			Print("J21 tournament {0}: best {1}; event {2}; friend {3}", tournament.Leaderboard, tournament.Scores[0].Score, info.EventId, friends.Friends[0].CloudId);
+			Print("Tournament {0}: best {1}; event {2}; friend {3}", tournament.Leaderboard, tournament.Scores[0].Score, info.EventId, friends.Friends[0].CloudId);
 		}
 	}
 
@@ -101,28 +101,28 @@ public static class Program
 		GameDirector director = scene.director;
 		CharacterDatabase database = director.characterDatabase;
 		CharacterDefinition veteran = database.GetDefinitionFromName("Veteran");
-		Print("J22 started; Veteran wears {0}", veteran.SkinModel.body.material.mainTexture.name);
+		Print("Started; Veteran wears {0}", veteran.SkinModel.body.material.mainTexture.name);
 		CharacterDefinition rookie = database.GetCharacterFromType(CharacterType.Rookie);
-		Print("J16 Rookie: \"{0}\", {1} coins; Veteran's default {2}", rookie.MottoLocalized, rookie.Price.CoinPrice, veteran.FindDefaultOutfit(director.ConfigurationManager.Config).ID);
+		Print("Rookie: \"{0}\", {1} coins; Veteran's default {2}", rookie.MottoLocalized, rookie.Price.CoinPrice, veteran.FindDefaultOutfit(director.ConfigurationManager.Config).ID);
 		CharacterManager characters = director.UserSettings.Characters;
 		Character owned = characters.Create(rookie);
 		owned.Medals = 200;
 		characters.Current = owned;
-		Print("J15 200 medals: rank {0}, next {1}", owned.GetRank(director.rankDatabase), owned.GetNextOutfit(director.rankDatabase).ID);
-		Print("J17 boosted magnet {0}", database.GetPowerupValue(PowerupType.Magnet, scene.game));
+		Print("Rookie with 200 medals: rank {0}, next {1}", owned.GetRank(director.rankDatabase), owned.GetNextOutfit(director.rankDatabase).ID);
+		Print("Boosted magnet {0}", database.GetPowerupValue(PowerupType.Magnet, scene.game));
 		characters.TryHandleIAPPurchase(director, director.InAppPurchaseManager.FindProduct("character.veteran"));
 		scene = Scene.Start();
 		characters = scene.director.UserSettings.Characters;
-		Print("J18 bought Veteran; restarted: {0} owned, current {1}", characters.Entities.Count, characters.Current.Definition.Name);
+		Print("Bought Veteran; restarted: {0} owned, current {1}", characters.Entities.Count, characters.Current.Definition.Name);
 
 		AnimationPlayer player = scene.director.characterDatabase.GetDefinitionFromName("Rookie").SkinModel.animationPlayer;
 		player.LoadGameAnimations();
-		Print("J19 LevelUpClaim {0} s, Run {1} s", player.database.GetDuration("LevelUpClaim"), player.database.GetDuration("Run"));
+		Print("Animations: LevelUpClaim {0} s, Run {1} s", player.database.GetDuration("LevelUpClaim"), player.database.GetDuration("Run"));
 		CharacterAnimationsTool tool = scene.animationTool;
 		tool.gameObject.SetActive(true);
 		tool.CurrentBoard = scene.director.boardDatabase.entities[1];
 		GamePlayerSkin skin = tool.CurrentCharacter.SkinModel;
-		Print("J20 {0} on {1}, {2}, {3}", skin.name, skin.transform.Find("TurntableBoard(Clone)").name, skin.body.material.mainTexture.name, skin.animationPlayer.CurrentAnimation.name);
+		Print("Preview tool: {0} on {1}, {2}, {3}", skin.name, skin.transform.Find("TurntableBoard(Clone)").name, skin.body.material.mainTexture.name, skin.animationPlayer.CurrentAnimation.name);
 	}
 
 	private static void ShowShop()
@@ -132,17 +132,17 @@ public static class Program
 		BuyCurrencyView shop = scene.game.GameMenu.OverlayViews.PushView<BuyCurrencyView>();
 		Scene.RunFrames(5, 0.1f);
 		BuyCurrencyItem pack = shop.coinsRoot.transform.GetComponentsInChildren<BuyCurrencyItem>()[1];
-		Print("J11 {0} (was {1}) for {2}", pack.saleNewAmount.text, pack.saleOldAmount.text, pack.priceLabel.text);
-		Print("J12 board {0}, {1}", shop.boardItems[0].uiItem.priceLabel.text, shop.boardItems[0].salePercentageOffLabel.text);
+		Print("Coin pack {0} (was {1}) for {2}", pack.saleNewAmount.text, pack.saleOldAmount.text, pack.priceLabel.text);
+		Print("Board offer {0}, {1}", shop.boardItems[0].uiItem.priceLabel.text, shop.boardItems[0].salePercentageOffLabel.text);
 		shop.FollowClicked();
 		shop.RestorePurchaseClicked();
 		Scene.RunFrames(4, 0.1f);
 		MessageBoxView message = (MessageBoxView)scene.game.GameMenu.OverlayViews.Top;
-		Print("J13 followed: {0} coins; {1}", settings.Coins, message.messageLabel.text);
+		Print("Followed: {0} coins; {1}", settings.Coins, message.messageLabel.text);
 		message.ButtonClicked();
 
 		ControllerInputManager.Instance.DirectionPressed(ControllerInputManager.Direction.RIGHT);
-		Print("J9 {0} selected, hidden {1}", scene.tabButtons.LastSelected.name, !scene.tabButtons.LastSelected.gameObject.renderer.enabled);
+		Print("Controller: {0} selected, hidden {1}", scene.tabButtons.LastSelected.name, !scene.tabButtons.LastSelected.gameObject.renderer.enabled);
 		shop.CloseButtonClicked();
 		Scene.RunFrames(6, 0.1f);
 
@@ -151,7 +151,7 @@ public static class Program
 		button.UpdateUI(scene.game, rookie.Price);
 		button.OnPurchase(delegate(bool success)
 		{
-			Print("J10 {0} (was {1}): bought {2}, {3} left", button.coinsLabel.text, button.saleOldPriceLabel.text, success, settings.Coins);
+			Print("Price {0} (was {1}): bought {2}, {3} left", button.coinsLabel.text, button.saleOldPriceLabel.text, success, settings.Coins);
 		});
 		button.BuyButtonClicked();
 
@@ -161,11 +161,11 @@ public static class Program
 		CharacterBoughtView view = scene.game.GameMenu.OverlayViews.PushView<CharacterBoughtView>();
 		view.Show(character);
 		ShareButton share = view.shareButton.GetInstanceAs<ShareButton>();
-		Print("J14 {0}: event {1}, confetti {2}, {3}", view.characterName.text, scene.director.GameEventManager.GetTotal(GameEventType.BuyCharacter), view.confetti.isPlaying,
+		Print("Celebration for {0}: event {1}, confetti {2}, {3}", view.characterName.text, scene.director.GameEventManager.GetTotal(GameEventType.BuyCharacter), view.confetti.isPlaying,
 			skin.animationPlayer.CurrentAnimation.name);
 		share.Clicked();
 		Scene.RunFrames(3, 0.1f);
 		view.CloseClicked();
-		Print("J14 shared {0}: {1} coins; skin under {2}", share.rewardLabel.text, settings.Coins, skin.transform.parent.name);
+		Print("Share reward {0}: {1} coins; skin under {2}", share.rewardLabel.text, settings.Coins, skin.transform.parent.name);
 	}
 }
