@@ -152,12 +152,12 @@ public class BuyCurrencyView : View, IGameView
         this.followCheckmark.SetActive(gameMenu.Game.Director.UserSettings.FollowedOnTwitter);
     }
 
-    void HandleTabIndexChanged(int obj)
+    void HandleTabIndexChanged(int index)
     {
         for (int i = 0; i < tabs.Length; i++)
         {
             // Exactly one tab object is active; an index out of range hides them all.
-            tabs[i].SetActive(i == obj);
+            tabs[i].SetActive(i == index);
         }
     }
 

@@ -85,12 +85,12 @@ public class CharacterManager : EntityManager<CharacterDefinition, Character>
 	/// </summary>
 	public int GetMaximumRankOfAnyCharacter(RankDatabase rankDatabase)
 	{
-		int num = 0;
+		int maximumRank = 0;
 		for (int i = 0; i < entities.Count; i++)
 		{
-			num = Mathf.Max(num, entities[i].GetRank(rankDatabase));
+			maximumRank = Mathf.Max(maximumRank, entities[i].GetRank(rankDatabase));
 		}
-		return num;
+		return maximumRank;
 	}
 
 	[JsonSerializable("entities", JsonOption.Container, typeof (Character))]
@@ -138,8 +138,7 @@ public class CharacterManager : EntityManager<CharacterDefinition, Character>
 		{
 			if (entities[i].Definition.SkinModel.characterType == characterType)
 			{
-				int characterRank = entities[i].GetRank(rankDatabase);
-				rank = characterRank;
+				rank = entities[i].GetRank(rankDatabase);
 				return true;
 			}
 		}
