@@ -164,7 +164,7 @@ public static class BoundsHelper
 		int amount = 0;
 		AddCenter(go.transform, ref center, ref amount);
 		// With no renderers the box sits at the object's position with zero size.
-		center = (amount > 0) ? center / (float)amount : go.transform.position;
+		center = (amount > 0) ? center / amount : go.transform.position;
 
 		Bounds bounds = new Bounds(center, Vector3.zero);
 		AddBounds(go.transform, ref bounds);

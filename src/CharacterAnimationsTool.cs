@@ -152,7 +152,7 @@ public class CharacterAnimationsTool : MonoBehaviour
 		BoardDefinition current = CurrentBoard;
 		// Switching to a board of another class and back forces the board setter to rebuild the
 		// skin; it fails if no board of that class exists.
-		CurrentBoard = FindBoardDefinitionWithClass(current.boardClass != 0 ? 0 : BoardDefinition.BoardClass.DJ);
+		CurrentBoard = FindBoardDefinitionWithClass(current.boardClass != BoardDefinition.BoardClass.Standard ? BoardDefinition.BoardClass.Standard : BoardDefinition.BoardClass.DJ);
 		CurrentBoard = current;
 	}
 

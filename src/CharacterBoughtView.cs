@@ -76,7 +76,6 @@ public class CharacterBoughtView : View, IGameView
 		skinLayer = skin.gameObject.layer;
 		oldTransform = skin.transform.parent;
 
-		skin = character.Definition.SkinModel;
 		skin.transform.parent = characterPivot;
 		skin.transform.localScale = Vector3.one;
 		skin.transform.localPosition = Vector3.zero;
